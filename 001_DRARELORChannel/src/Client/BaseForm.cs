@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using DRARELOR.Channel.Client.Basic.Reader.Impl.Uhf;
 using DRARELOR.Channel.Client.ChannelForm;
 using DRARELOR.Channel.Client.Services;
 using DRARELOR.Channel.Models;

@@ -4,8 +4,6 @@ using NewLife.Web;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DRARELOR.Channel.Core.Sqlludite;
-using DRARELOR.Channel.Core.Sqlludite.Model;
 using DRARELOR.Channel.Core.Tool;
 using DRARELOR.Channel.Models;
 
@@ -119,7 +117,7 @@ namespace DRARELOR.Channel.Client
             //未上传，并且单号为空
             var param1 = LiteDB.Query.EQ("DeliveryOrder", "");
 
-            var param2 = LiteDB.Query.EQ("Status", UploadStatusEnum.Fail.ToString());
+            var param2 = LiteDB.Query.EQ("Status", UploadStatusEnum.Failed.ToString());
 
             var param = LiteDB.Query.And(param1, param2);
 

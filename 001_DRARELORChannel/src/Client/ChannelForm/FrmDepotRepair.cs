@@ -13,12 +13,10 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using DRARELOR.Channel;
 using DRARELOR.Channel.Client;
-using DRARELOR.Channel.Client.Manager;
 using DRARELOR.Channel.Client.Services;
 using DRARELOR.Channel.Core.Enum;
 using DRARELOR.Channel.Core.Interface;
 using DRARELOR.Channel.Core.Setting;
-using DRARELOR.Channel.Log;
 using DRARELOR.Channel.Model;
 using DRARELOR.Channel.Models;
 
@@ -42,7 +40,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             tb_order.Focus();
             dgv_table.AutoGenerateColumns = false;
 
-            lab_optcategory.Text = Enum.GetName(typeof(TypeEnum), OptType);
+            lab_optcategory.Text = Enum.GetName(typeof(OptionEnum), OptType);
             lab_sitename.Text = User.Current.SiteName;
             lab_scanman.Text = User.Current.NickName;
 

@@ -22,7 +22,6 @@ using DRARELOR.Channel.Core.Interface;
 using DRARELOR.Channel.Core.Setting;
 using DRARELOR.Channel.Model;
 using DRARELOR.Channel.Models;
-using DRARELOR.Channel.WinForm;
 
 namespace DRARELOR.Channel.Client.ChannelForm
 {

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 
 using DRARELOR.Channel.Client.Services;
 using DRARELOR.Channel.Core.Models;
-using DRARELOR.Channel.Core.Sqlludite.Model;
 using DRARELOR.Channel.Core.Tool;
 using DRARELOR.Channel.Services;
 
