@@ -12,7 +12,7 @@ using DRARELOR.Scan.ClientData.Services;
 
 namespace DRARELOR.Channel.Client
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// 启动：命令行传入账号、密码
