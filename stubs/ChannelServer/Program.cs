@@ -206,11 +206,11 @@ namespace ChannelServer
             return failures;
         }
 
-        /// <summary>The client reads data as a JSON string holding CheckVersionRes.</summary>
+        /// <summary>The client reads data as a JSON string holding CheckVersionRes; a data file without a latest version refuses with 603.</summary>
         private static string CheckUpdate(IDictionary<string, JToken> args)
         {
             var sent = int.TryParse(Arg(args, "editionMark"), out var mark) ? mark : 0;
-            var v = _data.LatestVersion;
+            var v = _data.LatestVersion ?? throw new RefusalException(603, "设备管理系统接口异常：没有版本信息");
             var result = new
             {
                 upgrade = v.editionMark > sent,

@@ -1,6 +1,7 @@
 // Stand-in for the UHFReader288 native DLL wrapper (no device here): RWDev with the calls ImpinjR2000
 // makes. Opening succeeds for an IP address or localhost; each inventory round hands the tags listed
-// in the READER_TAGS file (default reader-tags.txt in the working folder) to the registered callback.
+// in the READER_TAGS file (default reader-tags.txt in the working folder) to the registered callback;
+// a round on a handle that is not open answers 0x37 (invalid handle).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,6 +42,7 @@ namespace DRARELOR.Channel.Client.Common
         private const int RoundMs = 250;
 
         private static readonly Dictionary<int, RFIDCallBack> _callbacks = new Dictionary<int, RFIDCallBack>();
+        private static readonly HashSet<int> _open = new HashSet<int>();
         private static int _lastHandle;
         private static byte _power = 30;
         private static byte _beep = 1;
@@ -55,12 +57,17 @@ namespace DRARELOR.Channel.Client.Common
                 return 0x30;
 
             handle = Interlocked.Increment(ref _lastHandle) % 255 + 1;
+            lock (_callbacks) _open.Add(handle);
             return 0;
         }
 
         public static int CloseNetPort(int handle)
         {
-            lock (_callbacks) _callbacks.Remove(handle);
+            lock (_callbacks)
+            {
+                _callbacks.Remove(handle);
+                _open.Remove(handle);
+            }
             return 0;
         }
 
@@ -120,14 +127,19 @@ namespace DRARELOR.Channel.Client.Common
         /// One inventory round on the antenna <paramref name="tagDesc"/> names (0x80 is port 1). Every
         /// tag of the tags file goes to the callback registered for <paramref name="handle"/>, with the
         /// port from the file or else this round's port. The counts are set as if each tag took a length
-        /// byte and its EPC bytes in <paramref name="epcLenAndEpc"/> (left unwritten). Returns 0x01 when the round ends.
+        /// byte and its EPC bytes in <paramref name="epcLenAndEpc"/> (left unwritten). Returns 0x01 when the round ends,
+        /// 0x37 (invalid handle) at once when <paramref name="handle"/> is not open.
         /// </summary>
         public static int Inventory_G2(ref byte comAdr, byte mode, byte session, byte maskFlag, byte[] maskMem, byte maskAdr,
             byte[] data, byte maskLen, byte rfu0, byte rfu1, byte tidAdr, byte tidLen, byte tagDesc, byte timeOut,
             byte repeatTime, byte[] epcLenAndEpc, ref byte adrTid, ref int totalLen, ref int cardNum, int handle)
         {
             RFIDCallBack callback;
-            lock (_callbacks) _callbacks.TryGetValue(handle, out callback);
+            lock (_callbacks)
+            {
+                if (!_open.Contains(handle)) return 0x37;
+                _callbacks.TryGetValue(handle, out callback);
+            }
 
             var roundAnt = (byte)(tagDesc - 0x7F);
             var tags = ReadTags();

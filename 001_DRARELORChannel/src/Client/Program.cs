@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using NewLife;
 using NewLife.Log;
@@ -54,8 +55,12 @@ namespace DRARELOR.Channel.Client
 
             try
             {
-                db.GetAllVaildSN().Wait();
-                db.GetFixCateogryAndConfig().Wait();
+                // 在线程池上等待，避免消息框留下的界面同步上下文造成死锁
+                Task.Run(async () =>
+                {
+                    await db.GetAllVaildSN();
+                    await db.GetFixCateogryAndConfig();
+                }).Wait();
             }
             catch (Exception ex)
             {

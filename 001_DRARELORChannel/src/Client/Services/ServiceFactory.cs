@@ -79,7 +79,11 @@ namespace DRARELOR.Channel.Client.Services
 
         public void ConnectReadAsync() => reader?.ConnectAsync();
 
-        public void ConnectRead() => reader?.Connect();
+        /// <summary>同步连接，成功后记录读卡器序列号</summary>
+        public void ConnectRead()
+        {
+            if (reader?.Connect() == true) CurrentSerialNum = reader.GetSerialNum();
+        }
 
         /// <summary>断开机型</summary>
         public void Disconnect() => reader?.Disconnect();
