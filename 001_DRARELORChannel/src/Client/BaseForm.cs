@@ -36,8 +36,24 @@ namespace DRARELOR.Channel.Client
         /// </summary>
         public static ConcurrentDictionary<string, ChannelModel> Data = new ConcurrentDictionary<string, ChannelModel>();
 
+        /// <summary>
+        /// 创建窗体的界面线程
+        /// </summary>
+        private readonly System.Threading.Thread _uiThread = System.Threading.Thread.CurrentThread;
+
         public BaseForm()
         {
+        }
+
+        /// <summary>
+        /// Mono runs Control.Invoke on the calling thread while the form's handle is still being
+        /// made (the Load handlers start tasks that call Invoke then); wait until it is made so the
+        /// call runs on the UI thread as it does under .NET.
+        /// </summary>
+        public new object Invoke(Delegate method)
+        {
+            while (System.Threading.Thread.CurrentThread != _uiThread && !InvokeRequired && !IsDisposed) System.Threading.Thread.Sleep(10);
+            return base.Invoke(method);
         }
 
         public BaseForm(IChannelService channel, IServiceFactory factory)

@@ -114,8 +114,8 @@ namespace DRARELOR.Channel.Client
             //全部数据
             var file = PathHelper.GetFullPath("BK/" + DBNAME);
             PathHelper.EnsureDirectory(file, true);
-            //未上传，并且单号为空
-            var param1 = LiteDB.Query.EQ("DeliveryOrder", "");
+            //未上传，并且单号为空（LiteDB 把空字符串存为 null）
+            var param1 = LiteDB.Query.EQ("DeliveryOrder", LiteDB.BsonValue.Null);
 
             var param2 = LiteDB.Query.EQ("Status", UploadStatusEnum.Failed.ToString());
 

@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using NewLife;
+using NewLife.Reflection;
+using DRARELOR.Channel.Client;
+using DRARELOR.Channel.Client.Services;
+using DRARELOR.Channel.Models;
+using DRARELOR.Channel.Services;
+using Xunit;
+
+namespace DRARELOR.Channel.Tests
+{
+    /// <summary>
+    /// The scan screens behind the reader licence check: records reach a screen's ReadRfid through
+    /// Channel.UploadHistory → NonUploadData, as the screens' own code hands them on.
+    /// </summary>
+    [Collection("server")]
+    public class ScanTests
+    {
+        private static readonly String[] Screens = { "FrmSendBag", "FrmRepairIssue", "FrmDepotRepair" };
+
+        public ScanTests(ChannelServerFixture server)
+        {
+            // The upload sends the entry program's version; under the test runner the client is not the entry.
+            AssemblyX.Entry ??= AssemblyX.Create(typeof(Program).Assembly);
+            ClearBackup();
+        }
+
+        [Fact]
+        public void Records_from_the_backup_reach_the_server_and_a_refused_one_stays_pending_with_its_remark()
+        {
+            var refused = Record(NewTag(), "ZZZ20250107000099");
+            RBKHelper.InsertOrSkip(Record(NewTag(), "ZZZ20250107000001"));
+            RBKHelper.InsertOrSkip(Record(NewTag(), "ZZZ20250107000001"));
+            RBKHelper.InsertOrSkip(refused);
+
+            using var dialogs = new Dialogs();
+            using var main = Start();
+            try
+            {
+                var form = Open(main, "FrmSendBag");
+
+                Assert.True(Dialogs.Pump(() => Field<Int32>(form, "UpLoadTotal") == 2 && BaseForm.Data.Count == 1
+                                              && BaseForm.Data.Values.Single().Remark != null, 20000));
+                var left = Assert.Single(BaseForm.Data);
+                Assert.Equal((refused.ToString(), "交货单不存在", UploadStatusEnum.Exception), (left.Key, left.Value.Remark, left.Value.Status));
+                Assert.Equal(new[] { refused.ToString() }, RBKHelper.GetAll().Select(e => e.ToString()));
+            }
+            finally
+            {
+                Close(main);
+            }
+        }
+
+        [Fact]
+        public void Each_screen_shows_a_known_order_and_refuses_an_unknown_or_empty_one()
+        {
+            using var dialogs = new Dialogs();
+            using var main = Start();
+            var orders = new[] { ("ZZZ20250107000001", "上海分拨中心", "500"), ("ZZZ20250107000003", "北京朝阳站", "50"), ("ZZZ20250107000004", "北京分拨中心", "30") };
+            for (var i = 0; i < Screens.Length; i++)
+            {
+                var form = Open(main, Screens[i]);
+                Assert.True(Dialogs.Pump(() => dialogs.Texts.Count(t => t == "读卡器序列号未授权") == i + 1));
+
+                Enter(form, orders[i].Item1);
+                Assert.Equal((orders[i].Item2, orders[i].Item3), (Find(form, "lab_linksite").Text, Find(form, "lab_total").Text));
+                Enter(form, "ZZZ2025010799");
+                Enter(form, "");
+            }
+
+            Assert.Equal(3, dialogs.Texts.Count(t => t == "交货单验证失败"));
+            Assert.Equal(3, dialogs.Texts.Count(t => t == "交货单不能为空"));
+        }
+
+        [Fact]
+        public void The_licence_check_keeps_start_disabled_and_refuses_starting_on_each_screen()
+        {
+            using var dialogs = new Dialogs();
+            using var main = Start();
+            for (var i = 0; i < Screens.Length; i++)
+            {
+                var form = Open(main, Screens[i]);
+                Assert.True(Dialogs.Pump(() => dialogs.Texts.Count(t => t == "读卡器序列号未授权") == i + 1));
+                Assert.False(Find(form, "btn_process").Enabled);
+
+                ((CheckBox)Find(form, "cb_auto")).Checked = true;
+                Enter(form, "ZZZ20250107000001");
+                Assert.Equal(i + 1, dialogs.Texts.Count(t => t.StartsWith("检查连接读卡器序列号未授权")));
+                Assert.False(Field<Boolean>(form, "isStart"));
+                Assert.Equal("开始", Find(form, "btn_process").Text);
+            }
+        }
+
+        [Fact]
+        public void The_same_tag_for_the_same_order_and_site_is_queued_once_and_a_code_failing_the_regex_not_at_all()
+        {
+            using var dialogs = new Dialogs();
+            using var main = Start();
+            try
+            {
+                var form = Open(main, "FrmSendBag");
+                var tag = NewTag();
+                var csv = new BackUpDataService().GetFileName();
+                // Orders the server refuses, so the records stay pending in Data.
+                var first = Record(tag, "ZZZ20250107000098");
+                var other = Record(tag, "ZZZ20250107000097");
+                foreach (var m in new[] { first, first, other, Record("NOTAHEXTAG", "ZZZ20250107000098") })
+                    form.Channel.NonUploadData(m);
+
+                Assert.True(Dialogs.Pump(() => BaseForm.Data.Count == 2 && Lines(csv).Count(l => l.Contains(tag)) == 2));
+                Dialogs.Pump(() => false, 500);
+                Assert.Equal(2, Lines(csv).Count(l => l.Contains(tag)));
+                Assert.Equal(new[] { other.ToString(), first.ToString() }, BaseForm.Data.Keys.OrderBy(k => k));
+            }
+            finally
+            {
+                Close(main);
+            }
+        }
+
+        [Fact]
+        public void The_csv_backup_writes_its_header_once_per_file_and_quotes_a_value_holding_a_comma()
+        {
+            var channel = new ChannelService(new ServiceFactory(), new DeviceService());
+            var csv = new BackUpDataService().GetFileName();
+            File.Delete(csv);
+            var first = Record(NewTag(), "ZZZ20250107000001");
+            first.Remark = "袋子破损,需维修";
+
+            channel.AddToQueue(first);
+            Assert.True(Dialogs.Pump(() => Lines(csv).Length == 2));
+            channel.AddToQueue(Record(NewTag(), "ZZZ20250107000001"));
+            Assert.True(Dialogs.Pump(() => Lines(csv).Length == 3));
+
+            var lines = Lines(csv);
+            Assert.StartsWith("ID,RfidCode,DeliveryOrder,", lines[0]);
+            Assert.Single(lines, l => l.StartsWith("ID,"));
+            Assert.Contains(",\"袋子破损,需维修\",", lines[1]);
+        }
+
+        /// <summary>Signs in, shows the main window and waits for the reader (stand-in) to report its serial.</summary>
+        private static FrmMain Start()
+        {
+            var main = Program.Start(new[] { "admin", "admin123" });
+            main.Show();
+            var factory = Items(main).First().Factory;
+            Assert.True(Dialogs.Pump(() => !factory.CurrentSerialNum.IsNullOrEmpty()));
+            return main;
+        }
+
+        /// <summary>Opens a screen through its menu item, as a click does.</summary>
+        private static BaseForm Open(FrmMain main, String formName)
+        {
+            var item = Items(main).First(e => e.FormName == formName);
+            item.SetHighLight(item);
+            return (BaseForm)main.Tabs.TabPages[1].Controls[0];
+        }
+
+        /// <summary>Closes the program as the user does, then drops what the test left pending.</summary>
+        private static void Close(FrmMain main)
+        {
+            BaseForm.Data.Clear();
+            main.Close();
+            ClearBackup();
+        }
+
+        private static IEnumerable<DrarelorMenuItem> Items(FrmMain main) => main.LeftMenu.Controls.Find("DrarelorMenuItem", false).Cast<DrarelorMenuItem>();
+
+        private static Control Find(Form form, String name) => form.Controls.Find(name, true)[0];
+
+        private static T Field<T>(Object form, String name) => (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        /// <summary>Types into the order box and presses Enter.</summary>
+        private static void Enter(BaseForm form, String order)
+        {
+            Find(form, "tb_order").Text = order;
+            form.GetType().GetMethod("tb_order_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new Object[] { null, new KeyPressEventArgs('\r') });
+        }
+
+        /// <summary>The day's CSV, read while the backup loop may be writing it.</summary>
+        private static String[] Lines(String csv)
+        {
+            if (!File.Exists(csv)) return new String[0];
+            using var reader = new StreamReader(new FileStream(csv, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete));
+            return reader.ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        private static void ClearBackup()
+        {
+            BaseForm.Data.Clear();
+            foreach (var e in RBKHelper.GetAll()) RBKHelper.Delete(e);
+        }
+
+        private static String NewTag() => Guid.NewGuid().ToString("N").Substring(0, 24).ToUpper();
+
+        /// <summary>A record of the signed-in admin (site 02100).</summary>
+        private static ChannelModel Record(String tag, String order) => new ChannelModel
+        {
+            RfidCode = tag,
+            DeliveryOrder = order,
+            ScanSiteCode = "02100",
+            ScanManCode = "02100.4900",
+            NextSiteCode = "02200",
+            SerialNum = "OCTANE-STAND-IN-0001",
+            ScanTime = DateTime.Now,
+            AntNumber = 1,
+            RfidExceptionTypeId = -1,
+        };
+    }
+}
