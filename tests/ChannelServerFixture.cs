@@ -14,6 +14,9 @@ namespace DRARELOR.Channel.Tests
     {
         private Process _process;
 
+        /// <summary>The stand-in's build output, beside its data file channel-data.json.</summary>
+        public static readonly String Folder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/ChannelServer/bin/Debug/net48"));
+
         public String Url { get; private set; }
 
         public ChannelServerFixture() => Start(null);
@@ -27,7 +30,7 @@ namespace DRARELOR.Channel.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            var exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/ChannelServer/bin/Debug/net48/ChannelServer.exe"));
+            var exe = Path.Combine(Folder, "ChannelServer.exe");
             _process = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} {dataFile}")
             {
                 UseShellExecute = false,

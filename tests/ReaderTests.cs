@@ -32,9 +32,7 @@ namespace DRARELOR.Channel.Tests
                 using var dialogs = new Dialogs();
                 using var main = Program.Start(new[] { "admin", "admin123" });
                 main.Show();
-                var item = main.LeftMenu.Controls.Find("DrarelorMenuItem", false).Cast<DrarelorMenuItem>().First(e => e.FormName == "FrmConfigure");
-                item.SetHighLight(item);
-                var form = (FrmConfigure)main.Tabs.TabPages[1].Controls[0];
+                var form = (FrmConfigure)LeftMenuItems.Open(main, "FrmConfigure");
                 Control Box(String name) => form.Controls.Find(name, true)[0];
                 var reader = form.Factory.reader;
 

@@ -42,7 +42,7 @@ namespace DRARELOR.Channel.Tests
             using var main = Start();
             try
             {
-                var form = Open(main, "FrmSendBag");
+                var form = LeftMenuItems.Open(main, "FrmSendBag");
 
                 Assert.True(Dialogs.Pump(() => Field<Int32>(form, "UpLoadTotal") == 2 && BaseForm.Data.Count == 1
                                               && BaseForm.Data.Values.Single().Remark != null, 20000));
@@ -64,7 +64,7 @@ namespace DRARELOR.Channel.Tests
             var orders = new[] { ("ZZZ20250107000001", "上海分拨中心", "500"), ("ZZZ20250107000003", "北京朝阳站", "50"), ("ZZZ20250107000004", "北京分拨中心", "30") };
             for (var i = 0; i < Screens.Length; i++)
             {
-                var form = Open(main, Screens[i]);
+                var form = LeftMenuItems.Open(main, Screens[i]);
                 Assert.True(Dialogs.Pump(() => dialogs.Texts.Count(t => t == "读卡器序列号未授权") == i + 1));
 
                 Enter(form, orders[i].Item1);
@@ -84,7 +84,7 @@ namespace DRARELOR.Channel.Tests
             using var main = Start();
             for (var i = 0; i < Screens.Length; i++)
             {
-                var form = Open(main, Screens[i]);
+                var form = LeftMenuItems.Open(main, Screens[i]);
                 Assert.True(Dialogs.Pump(() => dialogs.Texts.Count(t => t == "读卡器序列号未授权") == i + 1));
                 Assert.False(Find(form, "btn_process").Enabled);
 
@@ -103,7 +103,7 @@ namespace DRARELOR.Channel.Tests
             using var main = Start();
             try
             {
-                var form = Open(main, "FrmSendBag");
+                var form = LeftMenuItems.Open(main, "FrmSendBag");
                 var tag = NewTag();
                 var csv = new BackUpDataService().GetFileName();
                 // Orders the server refuses, so the records stay pending in Data.
@@ -148,17 +148,9 @@ namespace DRARELOR.Channel.Tests
         {
             var main = Program.Start(new[] { "admin", "admin123" });
             main.Show();
-            var factory = Items(main).First().Factory;
+            var factory = LeftMenuItems.All(main).First().Factory;
             Assert.True(Dialogs.Pump(() => !factory.CurrentSerialNum.IsNullOrEmpty()));
             return main;
-        }
-
-        /// <summary>Opens a screen through its menu item, as a click does.</summary>
-        private static BaseForm Open(FrmMain main, String formName)
-        {
-            var item = Items(main).First(e => e.FormName == formName);
-            item.SetHighLight(item);
-            return (BaseForm)main.Tabs.TabPages[1].Controls[0];
         }
 
         /// <summary>Closes the program as the user does, then drops what the test left pending.</summary>
@@ -168,8 +160,6 @@ namespace DRARELOR.Channel.Tests
             main.Close();
             ClearBackup();
         }
-
-        private static IEnumerable<DrarelorMenuItem> Items(FrmMain main) => main.LeftMenu.Controls.Find("DrarelorMenuItem", false).Cast<DrarelorMenuItem>();
 
         private static Control Find(Form form, String name) => form.Controls.Find(name, true)[0];
 

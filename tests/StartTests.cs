@@ -22,7 +22,7 @@ namespace DRARELOR.Channel.Tests
             using var main = Program.Start(new[] { "admin", "admin123" });
 
             Assert.NotNull(main);
-            var items = main.LeftMenu.Controls.Find("DrarelorMenuItem", false).Cast<DrarelorMenuItem>().ToList();
+            var items = LeftMenuItems.All(main);
             Assert.Equal(new[] { "FrmHome", "FrmConfigure", "FrmSendBag", "FrmRepairIssue", "FrmDepotRepair" }, items.Select(e => e.FormName));
             Assert.Equal("FrmHome", main.Tabs.TabPages[0].Name);
             Assert.IsType<FrmHome>(main.Tabs.TabPages[0].Controls[0]);
@@ -43,14 +43,13 @@ namespace DRARELOR.Channel.Tests
             using var dialogs = new Dialogs();
             using var main = Program.Start(new[] { "admin", "admin123" });
             main.Show();
-            var items = main.LeftMenu.Controls.Find("DrarelorMenuItem", false).Cast<DrarelorMenuItem>().ToList();
 
-            items[1].SetHighLight(items[1]);
+            LeftMenuItems.Open(main, "FrmConfigure");
             Assert.Equal("FrmConfigure", main.Tabs.TabPages[1].Name);
             BaseForm.Data["pending"] = new ChannelModel();
             try
             {
-                items[2].SetHighLight(items[2]);
+                LeftMenuItems.Open(main, "FrmSendBag");
             }
             finally
             {

@@ -25,8 +25,7 @@ namespace DRARELOR.Channel.Tests
         /// <summary>Restarts the server stand-in with its data file's LatestVersion changed.</summary>
         private void ServeVersion(String editionNum, Int32 editionMark, Boolean force)
         {
-            var dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/ChannelServer/bin/Debug/net48");
-            var data = JObject.Parse(File.ReadAllText(Path.Combine(dir, "channel-data.json")));
+            var data = JObject.Parse(File.ReadAllText(Path.Combine(ChannelServerFixture.Folder, "channel-data.json")));
             data["LatestVersion"]["editionNum"] = editionNum;
             data["LatestVersion"]["editionMark"] = editionMark;
             data["LatestVersion"]["force"] = force;

@@ -55,7 +55,9 @@ namespace DRARELOR.Channel.Client.Services
                 reader = new ImpinjR420(url);
             reader.SNChange = sn => CurrentSerialNum = sn;
 
-            return Task.Run(() => ConnectReadAsync());
+            // 两种读卡器的异步连接都已在线程池上进行
+            ConnectReadAsync();
+            return Task.CompletedTask;
         }
 
         /// <summary>获取扫码频道客户端</summary>
