@@ -97,6 +97,37 @@ namespace DRARELOR.Channel.Tests
         }
 
         [Fact]
+        public void Leaving_an_empty_car_sign_gives_its_message_once_and_returns_the_focus()
+        {
+            using var dialogs = new Dialogs();
+            using var main = Start();
+            try
+            {
+                var form = LeftMenuItems.Open(main, "FrmSendBag");
+                Assert.True(Dialogs.Pump(() => dialogs.Texts.Contains("读卡器序列号未授权")));
+                // An order whose scan area takes a car sign: 车签 appears and takes the focus.
+                Enter(form, "ZZZ20250107000002");
+                var carSign = Find(form, "tb_carSign");
+                Assert.True(Dialogs.Pump(() => carSign.Focused, 3000));
+
+                // The window manager activates the main window again each time a box closes; should the
+                // message come again, a car sign that passes ends the round so the test fails rather than hangs.
+                Func<Int32> messages = () => dialogs.Texts.Count(t => t == "车签号为空，请重新输入");
+                using var breaker = new Timer { Interval = 50, Enabled = true };
+                breaker.Tick += (s, e) => { if (messages() > 1) carSign.Text = "CS01"; };
+
+                Find(form, "tb_order").Focus();
+                Dialogs.Pump(() => messages() > 1, 3000);
+                Assert.Equal(1, messages());
+                Assert.True(carSign.Focused);
+            }
+            finally
+            {
+                Close(main);
+            }
+        }
+
+        [Fact]
         public void The_same_tag_for_the_same_order_and_site_is_queued_once_and_a_code_failing_the_regex_not_at_all()
         {
             using var dialogs = new Dialogs();

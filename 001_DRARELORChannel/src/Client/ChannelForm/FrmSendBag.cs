@@ -265,9 +265,12 @@ namespace DRARELOR.Channel.Client.ChannelForm
 
         /// <summary>
         /// 车签输入框：验证输入值非空情况
+        /// Mono raises Leave twice for one click and again each time the main window is activated, as when
+        /// the message box closes; check once the focus has settled, and only when it has left 车签.
         /// </summary>
-        private void tb_carSign_Leave(object sender, EventArgs e)
+        private void tb_carSign_Leave(object sender, EventArgs e) => BeginInvoke(new Action(() =>
         {
+            if (tb_carSign.Focused) return;
             var config = XmlConfig<RegexConfig>.Current;
             var carSign = tb_carSign.Text.Trim();
             if (string.IsNullOrEmpty(carSign))
@@ -282,7 +285,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
                 tb_carSign.Text = "";
                 tb_carSign.Focus();
             }
-        }
+        }));
 
         private void tb_rfid_KeyPress(object sender, KeyPressEventArgs e)
         {
