@@ -91,6 +91,65 @@ namespace DRARELOR.Channel.Tests
             Assert.False(r2000.IsConnected);
         }
 
+        [Fact]
+        public void Both_readers_connect_with_no_serial_listener_and_the_R2000_reconnects_after_a_failed_try()
+        {
+            var r420 = new ImpinjR420(new Uri("http://127.0.0.1"));
+            r420.ConnectAsync();
+            // The first keepalive, a second later, would also mark it connected, after setting Heart.
+            Assert.True(Dialogs.Pump(() => r420.IsConnected, 5000));
+            Assert.False(r420.SettingDic.ContainsKey("Heart"));
+            r420.Disconnect();
+
+            var r2000 = new ImpinjR2000(null);
+            Assert.False(r2000.ReConnect());
+            r2000.CurrentAddr = new Uri("http://127.0.0.1");
+            Assert.True(r2000.ReConnect());
+            Assert.True(r2000.IsConnected);
+            r2000.Disconnect();
+        }
+
+        [Fact]
+        public void Stopping_one_R2000_leaves_another_reading_and_a_quick_restart_reads_on_one_thread()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[] { "E2001234567890ABCDEF0001 1" });
+            Environment.SetEnvironmentVariable("READER_TAGS", file);
+            var (first, second) = (new ImpinjR2000(new Uri("http://127.0.0.1")), new ImpinjR2000(new Uri("http://127.0.0.1")));
+            var reads = new Int32[2];
+            first.ReadData = (m, tag) => Interlocked.Increment(ref reads[0]);
+            second.ReadData = (m, tag) => Interlocked.Increment(ref reads[1]);
+            try
+            {
+                Assert.True(first.Connect() && second.Connect());
+                first.Start();
+                second.Start();
+                first.Stop();
+                Thread.Sleep(600);
+                reads = new Int32[2];
+                Thread.Sleep(1000);
+                Assert.Equal(0, reads[0]);
+                Assert.True(reads[1] > 0);
+
+                // One thread reads the tag about four times a second (one 250 ms round per call).
+                second.Stop();
+                second.Start();
+                Thread.Sleep(600);
+                reads = new Int32[2];
+                Thread.Sleep(2000);
+                Assert.InRange(reads[1], 1, 12);
+            }
+            finally
+            {
+                first.Stop();
+                second.Stop();
+                first.Disconnect();
+                second.Disconnect();
+                Environment.SetEnvironmentVariable("READER_TAGS", null);
+                File.Delete(file);
+            }
+        }
+
         private static readonly (String, Double)[] TwoTags = { ("E2001234567890ABCDEF0001", 1), ("E2001234567890ABCDEF0002", 2) };
 
         /// <summary>Starts the reader on a tags file of two tags and reads EPC and port as the scan screens do.</summary>

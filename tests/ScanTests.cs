@@ -155,6 +155,96 @@ namespace DRARELOR.Channel.Tests
         }
 
         [Fact]
+        public void A_refused_close_keeps_each_screens_totals_as_they_were()
+        {
+            using var dialogs = new Dialogs();
+            using var main = Start();
+            try
+            {
+                foreach (var screen in Screens)
+                {
+                    var form = LeftMenuItems.Open(main, screen);
+                    var total = Find(form, "lblTotaled");
+                    var before = total.Text.ToInt();
+                    // An order the server refuses, so the record stays pending and closing is refused.
+                    form.Channel.NonUploadData(Record(NewTag(), "ZZZ20250107000098"));
+                    Assert.True(Dialogs.Pump(() => total.Text == (before + 1).ToString()));
+
+                    form.Close();
+                    Assert.False(form.IsDisposed);
+                    Dialogs.Pump(() => false, 1500);
+                    Assert.Equal((before + 1).ToString(), total.Text);
+                    BaseForm.Data.Clear();
+                }
+            }
+            finally
+            {
+                Close(main);
+            }
+        }
+
+        [Fact]
+        public void Flushing_before_the_first_upload_keeps_the_queue_and_a_failed_request_requeues_only_its_unanswered_groups()
+        {
+            var flushed = Record(NewTag(), "ZZZ20250107000001");
+            var idle = new ChannelService(new ServiceFactory(), new DeviceService());
+            idle.AddToQueue(flushed);
+            idle.FlushData();
+            Assert.Contains(flushed.ToString(), RBKHelper.GetAll().Select(e => e.ToString()));
+            ClearBackup();
+
+            // A server that answers the first request with no failures and fails the second.
+            var listener = new System.Net.HttpListener();
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var url = $"http://127.0.0.1:{((System.Net.IPEndPoint)probe.LocalEndpoint).Port}/";
+            probe.Stop();
+            listener.Prefixes.Add(url);
+            listener.Start();
+            var requests = 0;
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    var context = listener.GetContext();
+                    var body = ++requests == 1 ? "{\"code\":0,\"data\":[]}" : "{\"code\":500,\"message\":\"busy\"}";
+                    context.Response.OutputStream.Write(body.GetBytes(), 0, body.GetBytes().Length);
+                    context.Response.Close();
+                }
+            });
+            var set = NewLife.Xml.XmlConfig<DRARELOR.Channel.Client.Setting>.Current;
+            var server = set.ServerUrl;
+            set.ServerUrl = url.TrimEnd('/');
+            try
+            {
+                var channel = new ChannelService(new ServiceFactory(), new DeviceService());
+                var records = Enumerable.Range(0, 25).Select(i => Record(NewTag(), "ZZZ20250107000001")).ToList();
+                records.ForEach(e => channel.AddToQueue(e));
+                IDictionary<String, String> failed = null;
+                IList<String> uploaded = null;
+                channel.OnUpload = (error, success) => (failed, uploaded) = (error, success);
+                channel.StartUpLoad();
+
+                Assert.True(Dialogs.Pump(() => uploaded != null));
+                Assert.Equal(20, uploaded.Count);
+                Assert.Equal(5, failed.Count);
+                Assert.All(failed.Values, e => Assert.Equal("数据上传失败", e));
+                Assert.Equal(5, RBKHelper.GetAll().Count());
+                Assert.Equal(5, channel.GetQueueCount());
+                channel.FlushData();
+                // The CSV backup of these records is written before the next test reads the file.
+                var csv = new BackUpDataService().GetFileName();
+                Assert.True(Dialogs.Pump(() => Lines(csv).Count(l => records.Any(e => l.Contains(e.RfidCode))) == 25));
+            }
+            finally
+            {
+                set.ServerUrl = server;
+                listener.Close();
+                ClearBackup();
+            }
+        }
+
+        [Fact]
         public void The_csv_backup_writes_its_header_once_per_file_and_quotes_a_value_holding_a_comma()
         {
             var channel = new ChannelService(new ServiceFactory(), new DeviceService());

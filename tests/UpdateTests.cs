@@ -53,11 +53,16 @@ namespace DRARELOR.Channel.Tests
                 Assert.False(Check());
                 Assert.Equal(new[] { "更新程序启动失败，请检查" }, dialogs.Texts);
                 Assert.False(UpgradeConfig.Current.isUpgrade);
+                // a local edition number never stored: any served one is newer
+                UpgradeConfig.Current.editionNum = "";
+                Assert.False(Check());
+                Assert.Equal(2, dialogs.Texts.Count);
+                UpgradeConfig.Current.editionNum = "1.0.0";
 
                 // a newer edition mark: the upgrade is stored, and a forced one ends the program
                 ServeVersion("1.1.0", 5, true);
                 Assert.True(Check());
-                Assert.Equal(2, dialogs.Texts.Count);
+                Assert.Equal(3, dialogs.Texts.Count);
                 var cfg = UpgradeConfig.Current;
                 Assert.True(cfg.isUpgrade && cfg.force);
                 Assert.Equal("1.1.0", cfg.editionNum);
@@ -65,7 +70,7 @@ namespace DRARELOR.Channel.Tests
                 // no server: logged, false
                 XmlConfig<Setting>.Current.ServerUrl = "http://127.0.0.1:1";
                 Assert.False(Check());
-                Assert.Equal(2, dialogs.Texts.Count);
+                Assert.Equal(3, dialogs.Texts.Count);
             }
             finally
             {

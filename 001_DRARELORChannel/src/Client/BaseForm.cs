@@ -59,6 +59,7 @@ namespace DRARELOR.Channel.Client
         public BaseForm(IChannelService channel, IServiceFactory factory)
         {
             this.Channel = channel;
+            this.Factory = factory;
             // Each channel-bound form replaces the channel's upload callback; the last form
             // constructed receives uploads.
             this.Channel.OnUpload = OnUpload;

@@ -132,8 +132,9 @@ namespace DRARELOR.Channel.Client
         {
             Selected = true;
             BackColor = System.Drawing.Color.FromArgb(36, 78, 168);
-            // Each highlight or reset loads a new Image from disk; HoverPicName must also exist in
-            // Resources.
+            // Each highlight or reset loads a new Image from disk and releases the one it replaces;
+            // HoverPicName must also exist in Resources.
+            pbox.Image?.Dispose();
             pbox.Image = Image.FromFile(Path.Combine(CurrentPath, HoverPicName));
         }
 
@@ -141,6 +142,7 @@ namespace DRARELOR.Channel.Client
         {
             BackColor = System.Drawing.Color.FromArgb(55, 100, 196);
             Selected = false;
+            pbox.Image?.Dispose();
             pbox.Image = Image.FromFile(Path.Combine(CurrentPath, PicName));
         }
 

@@ -68,23 +68,24 @@ namespace DRARELOR.Channel.Client
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Draw(e.ClipRectangle, e.Graphics, FixColor);
+            Draw(ClientRectangle, e.Graphics, FixColor);
             base.OnPaint(e);
         }
 
 
 
         /// <summary>
-        /// The right edge is pulled in two pixels and the bottom one; the fill follows the clip
-        /// rectangle of each paint rather than the full control.
+        /// The right edge is pulled in two pixels and the bottom one; the fill covers the whole
+        /// control, whatever part of it a paint redraws.
         /// </summary>
         private void Draw(Rectangle rectangle, Graphics g, Color color)
         {
             int a = 2;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-            Pen pen = new Pen(color);
-            g.FillPath(pen.Brush, DrawRoundRect(rectangle.X, rectangle.Y, rectangle.Width - a, rectangle.Height - 1, Radius));
+            using Brush brush = new SolidBrush(color);
+            using System.Drawing.Drawing2D.GraphicsPath path = DrawRoundRect(rectangle.X, rectangle.Y, rectangle.Width - a, rectangle.Height - 1, Radius);
+            g.FillPath(brush, path);
         }
 
         /// <summary>

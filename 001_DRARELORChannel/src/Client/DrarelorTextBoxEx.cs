@@ -15,6 +15,10 @@ namespace DRARELOR.Channel.Client
         private bool _HotTrack = true;
         private System.Drawing.Color _BorderColor = System.Drawing.Color.Black;
         private System.Drawing.Color _HotColor = System.Drawing.Color.FromArgb(56, 125, 255);
+        /// <summary>
+        /// The size the window region was last built for.
+        /// </summary>
+        private System.Drawing.Size _RegionSize;
 
         [Category("行为")]
         [Description("获得或设置一个值，指示当前鼠标经过控件时控件边框是否发生变化。只在控件的BorderStyle为FixedString时有效")]
@@ -44,7 +48,7 @@ namespace DRARELOR.Channel.Client
 
         [Category("外观")]
         [Description("获得或设置当鼠标经过时控件的边框颜色。只在控件的BorderStyle为FixedSing时有效")]
-        [DefaultValue(typeof(System.Drawing.Color), "blue")]
+        [DefaultValue(typeof(System.Drawing.Color), "56, 125, 255")]
         public System.Drawing.Color HotColor
         {
             get { return _HotColor; }
@@ -131,16 +135,24 @@ namespace DRARELOR.Channel.Client
                 //绘制边框
 
                 System.Drawing.Drawing2D.GraphicsPath FormPath;
-                FormPath = DrawRoundRect(0, 0, Width - 1, Height - 1, 6);
 
                 // The region uses size minus one and the drawn outline size minus two, so the
-                // stroke falls inside the clipped area.
-                this.Region = new System.Drawing.Region(FormPath);
+                // stroke falls inside the clipped area. Setting the region redraws the window, so
+                // it is set only when the size has changed.
+                if (_RegionSize != Size)
+                {
+                    _RegionSize = Size;
+                    FormPath = DrawRoundRect(0, 0, Width - 1, Height - 1, 6);
+                    this.Region = new System.Drawing.Region(FormPath);
+                    FormPath.Dispose();
+                }
                 FormPath = DrawRoundRect(0, 0, Width - 2, Height - 2, 6);
 
 
                 g.DrawPath(pen, FormPath);
 
+                FormPath.Dispose();
+                g.Dispose();
                 pen.Dispose();
                 m.Result = IntPtr.Zero;
                 // Every DC from GetWindowDC must be released, or the process leaks GDI handles on

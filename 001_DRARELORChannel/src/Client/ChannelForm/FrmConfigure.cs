@@ -116,16 +116,15 @@ namespace DRARELOR.Channel.Client.ChannelForm
 
         private void btn_save_Click(object sender, EventArgs e)
         {
-            // 在更改配置期间断开读写
-            Factory.reader?.Disconnect();
-
-            // The reader is already disconnected before this check, so an invalid address returns
-            // with the reader left offline until a later save succeeds.
+            // An invalid address returns before the reader is disconnected, so it keeps reading.
             if (!isIp(tb_IP.Text.Trim()))
             {
                 FrmMessageBox.ZShow("Ip地址错误，请重新输入!", true);
                 return;
             }
+
+            // 在更改配置期间断开读写
+            Factory.reader?.Disconnect();
 
             try
             {
@@ -217,9 +216,11 @@ namespace DRARELOR.Channel.Client.ChannelForm
 
             // The region is rebuilt on every paint so the rounded clip follows the panel's current
             // size after anchoring resizes it.
-            GraphicsPath path = GetRoundedRectPath(rect, 13);
+            using GraphicsPath path = GetRoundedRectPath(rect, 13);
 
+            var old = panel1.Region;
             panel1.Region = new Region(path);
+            old?.Dispose();
         }
 
         private void LoadConfig()
@@ -341,7 +342,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             ip = ip.Trim();
             //匹配ip地址和端口的正则表达式
             string regex1 =
-                @"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\:([0-9]|[1-9]\d{1,3}|[1-5]\d{4}|6[0-5]{2}[0-3][0-5])$";
+                @"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\:([0-9]|[1-9]\d{1,3}|[1-5]\d{4}|6[0-4]\d{3}|65[0-4]\d{2}|655[0-2]\d|6553[0-5])$";
             // The address-only form; any other trailing text fails both patterns.
             string regex2 = @"^((2[0-4]\d|25[0-5]|[01]?\d\d?)\.){3}(2[0-4]\d|25[0-5]|[01]?\d\d?)$";
 

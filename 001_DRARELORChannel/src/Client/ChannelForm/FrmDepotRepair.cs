@@ -108,8 +108,10 @@ namespace DRARELOR.Channel.Client.ChannelForm
         private void panel1_Paint(object sender, PaintEventArgs e)
         {
             Rectangle rect = new Rectangle(0, 0, panel1.Width, panel1.Height);
-            var path = GetRoundedRectPath(rect, 13); // 13为圆角半径
+            using var path = GetRoundedRectPath(rect, 13); // 13为圆角半径
+            var old = panel1.Region;
             panel1.Region = (new Region(path));
+            old?.Dispose();
         }
         public override bool OnCloseing()
         {
@@ -120,12 +122,15 @@ namespace DRARELOR.Channel.Client.ChannelForm
                 SetBtnColor();
             }
 
+            // Closing is allowed only when Data is empty, i.e. every scanned row has been
+            // confirmed uploaded; failed rows stay in Data and keep the form open. A refused close
+            // saves nothing, since the labels already add this session's counts to the saved base.
+            if (Data.Count != 0) return false;
+
             var recodconfig = NewLife.Xml.XmlConfig<RecordConfig>.Current;
             recodconfig.DepotRepTotal = lblTotaled.Text.ToInt(0);
             recodconfig.DepotRepUnupload = lblUnUpload.Text.ToInt(0);
             recodconfig.Save();
-            // Closing is allowed only when Data is empty, i.e. every scanned row has been
-            // confirmed uploaded; failed rows stay in Data and keep the form open.
             return Data.Count == 0;
         }
         private void btn_process_Click(object sender, EventArgs e)

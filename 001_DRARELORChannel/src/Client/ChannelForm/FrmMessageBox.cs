@@ -60,7 +60,8 @@ namespace DRARELOR.Channel.Client.ChannelForm
 
         public static DialogResult ZShow(string message, bool isMessage = true)
         {
-            return new FrmMessageBox(message, isMessage).ShowDialog();
+            using var box = new FrmMessageBox(message, isMessage);
+            return box.ShowDialog();
         }
 
         private void p_close_Click(object sender, EventArgs e)
@@ -120,6 +121,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
                     new Point(sender.Width - sender.Width / cornerRatio, sender.Height), new Point(sender.Width / cornerRatio, sender.Height),
                     new Point( 0, sender.Height - sender.Height / cornerRatio) }, (float)tension);
             sender.Region = new System.Drawing.Region(FormPath);
+            FormPath.Dispose();
         }
 
         private void panel1_MouseDown(object sender, MouseEventArgs e)

@@ -155,10 +155,12 @@ namespace DRARELOR.Channel.Client.ChannelForm
 		private void panel1_Paint(object sender, PaintEventArgs e)
 		{
 			Rectangle rect = new Rectangle(0, 0, this.panel1.Width, this.panel1.Height);
-			GraphicsPath roundedRectPath = this.GetRoundedRectPath(rect, 13);
+			using GraphicsPath roundedRectPath = this.GetRoundedRectPath(rect, 13);
 			// The panel's region is reset on every paint so the rounded clip follows the panel
-			// when it is resized.
+			// when it is resized; the replaced region is released.
+			Region old = this.panel1.Region;
 			this.panel1.Region = new Region(roundedRectPath);
+			old?.Dispose();
 		}
 		public override bool OnCloseing()
 		{
@@ -168,13 +170,15 @@ namespace DRARELOR.Channel.Client.ChannelForm
 				this.Stop();
 				this.SetBtnColor();
 			}
+			// The form may close only when no scanned entry is still waiting for upload. A refused
+			// close saves nothing, since the labels already add this session's counts to the baseline.
+			if (BaseForm.Data.Count != 0) return false;
 			RecordConfig @record = XmlConfig<RecordConfig>.Current;
 			// The label texts are stored as the new baseline. A text that does not parse is saved
 			// as 0.
 			@record.RepairIssueTotal = this.lblTotaled.Text.ToInt(0);
 			@record.RepairIssueUnupload = this.lblUnUpload.Text.ToInt(0);
 			@record.Save();
-			// The form may close only when no scanned entry is still waiting for upload.
 			return BaseForm.Data.Count == 0;
 		}
 		private void btn_process_Click(object sender, EventArgs e)

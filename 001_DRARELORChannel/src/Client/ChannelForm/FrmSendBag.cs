@@ -170,10 +170,12 @@ namespace DRARELOR.Channel.Client.ChannelForm
         private void panel1_Paint(object sender, PaintEventArgs e)
         {
             Rectangle Bounds = new Rectangle(0, 0, panel1.Width, panel1.Height); // 添加变量定义控件的绘制范围
-            GraphicsPath path = GetRoundedRectPath(Bounds, 13);
+            using GraphicsPath path = GetRoundedRectPath(Bounds, 13);
             // Setting Region clips the panel to the rounded path, and this is done on every paint,
-            // so the shape follows resizing.
+            // so the shape follows resizing. The replaced region is released.
+            var old = panel1.Region;
             panel1.Region = new Region(path);
+            old?.Dispose();
         }
 
         public override bool OnCloseing()
@@ -185,14 +187,17 @@ namespace DRARELOR.Channel.Client.ChannelForm
                 SetBtnColor();
             }
 
+            // The form may close only when no scanned item is still waiting in Data. A refused close
+            // saves nothing: the labels are the saved base plus this session's counts, and the form
+            // keeps adding those counts to the base.
+            if (Data.Count != 0) return false;
+
             var config = XmlConfig<RecordConfig>.Current;
             // The labels already include the saved base plus this session's counts, so saving them
             // carries the totals into the next session.
             config.SendTotal = lblTotaled.Text.ToInt(0);
             config.SendUnupload = lblUnUpload.Text.ToInt(0);
             config.Save();
-            // The form may close only when no scanned item is still waiting in Data. The counters
-            // are saved before this either way.
             return Data.Count == 0;
         }
 

@@ -86,6 +86,7 @@ namespace DRARELOR.Channel.Client.Common
             {
                 span?.SetError(ex, null);
                 IsConnected = false;
+                IsConnecting = false;
                 XTrace.WriteLine("同步连接R2000异常：" + ex);
                 return false;
             }
@@ -186,7 +187,7 @@ namespace DRARELOR.Channel.Client.Common
                         ReaderSetting.ModelNum = $"{sett["readerType"]}";
                         ReaderSetting.Save();
                         CSetting(XmlConfig<ReaderConfig>.Current);
-                        SNChange.Invoke(SN);
+                        SNChange?.Invoke(SN);
                         XTrace.WriteLine($"连接完成，可接天线：{sett["Ant"]};序列号：{SN};固件版本：{sett["readerType"]}_{sett["version"]};模块名称：UHFReader288_{sett["readerType"]} ; 模型编号：{sett["readerType"]}");
                         IsConnected = true;
                         return;
@@ -237,7 +238,8 @@ namespace DRARELOR.Channel.Client.Common
         private byte _fComAdr = 255;
         private int _frmHandle = -1;
         public object CurrentReader { get { return _frmHandle; } }
-        private static bool IsStopInventory { get; set; }
+        private bool IsStopInventory { get; set; }
+        private Thread _inventoryThread;
         public bool IsConnected { get; set; }
         public ReaderConfig ReaderSetting { get; set; }
 
@@ -261,9 +263,11 @@ namespace DRARELOR.Channel.Client.Common
         {
             if (!isStart)
             {
+                // 等上一次停止的读取线程退出，同一句柄上只留一个读取线程
+                _inventoryThread?.Join();
                 IsStopInventory = false;
-                var thread = new Thread(ProcessInventory) { IsBackground = true };
-                thread.Start();
+                _inventoryThread = new Thread(ProcessInventory) { IsBackground = true };
+                _inventoryThread.Start();
                 isStart = true;
                 XTrace.WriteLine($"R2000开始读取标签");
             }
@@ -354,15 +358,14 @@ namespace DRARELOR.Channel.Client.Common
                     }
                     int _fCmdRet = RWDev.Inventory_G2(ref _fComAdr, Mode, 0xFF, MaskFlag, MaskMem, MaskAdr, Data, MaskLen, RFU[0],
                         RFU[1], 0x00, 0x00, (byte)TagDesc, TimeOut, RepeatTime, EPClenandEPC, ref AdrTID, ref Totallen, ref CardNum, _frmHandle);
-                    if (_fCmdRet != 0x01 && _fCmdRet != 0x02 && _fCmdRet != 0xF8 && _fCmdRet != 0xF9 && _fCmdRet != 0xee && _fCmdRet != 0xff)
+                    if (_fCmdRet != 0x00 && _fCmdRet != 0x01 && _fCmdRet != 0x02 && _fCmdRet != 0x15 && _fCmdRet != 0x16 && _fCmdRet != 0xF8 && _fCmdRet != 0xF9 && _fCmdRet != 0xee && _fCmdRet != 0xff)
                     {
 
                         XTrace.WriteLine("读取异常" + GetReturnCodeDesc(_fCmdRet));
                         if (_frmHandle > 0 && _frmHandle < 256)
                         {
                             IsConnected = false;
-                            _fCmdRet = RWDev.CloseNetPort(_frmHandle);
-                            if (_fCmdRet == 0)
+                            if (RWDev.CloseNetPort(_frmHandle) == 0)
                             {
                                 _frmHandle = -1;
                             }

@@ -112,7 +112,7 @@ namespace DRARELOR.Channel.Client.Common
                     ConfigTool.LoadConfig(reader);
                     _first = false;
                 }
-                SNChange.Invoke(feat.SerialNumber);
+                SNChange?.Invoke(feat.SerialNumber);
                 IsConnected = true;
             }
         }
@@ -216,7 +216,9 @@ namespace DRARELOR.Channel.Client.Common
             try
             {
                 var res = reader.QueryFeatureSet();
-                return SettingDic = res.ToDictionary();
+                // 合并到并发字典，保留已缓存的序列号和心跳
+                foreach (var item in res.ToDictionary()) SettingDic[item.Key] = item.Value;
+                return SettingDic;
             }
             catch (Exception ex)
             {

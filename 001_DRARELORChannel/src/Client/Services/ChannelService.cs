@@ -260,6 +260,8 @@ namespace DRARELOR.Channel.Client.Services
             var stopwatch = new System.Diagnostics.Stopwatch();
             stopwatch.Start();
             using var _span = DefaultTracer.Instance?.NewSpan("uploadRFID");
+            // Items of the groups the server has answered; only the others count as failed when a request throws.
+            var sent = new List<ChannelModel>();
             try
             {
 
@@ -288,6 +290,7 @@ namespace DRARELOR.Channel.Client.Services
                     {
                         success.AddRange(result);
                     }
+                    sent.AddRange(group);
                 }
                 if (success == null || success.Count == 0)
                 {
@@ -297,14 +300,14 @@ namespace DRARELOR.Channel.Client.Services
             catch (Exception ex)
             {
                 _span?.SetError(ex, null);
-                //上传异常后
-                success = uploadDatas.Select(e => new ChannelResultModel
+                //上传异常后，已上传分组的结果保留
+                success.AddRange(uploadDatas.Except(sent).Select(e => new ChannelResultModel
                 {
                     Code = e.RfidCode,
                     DeliveryOrder = e.DeliveryOrder,
                     Remark = "数据上传失败",
                     Result = ChannelResults.Faild,
-                }).ToList();
+                }));
                 XTrace.WriteLine($"数据上传异常{ex}");
             }
             finally
@@ -333,10 +336,10 @@ namespace DRARELOR.Channel.Client.Services
                         }
                     }
                 }
-            }
 
-            stopwatch.Stop();
-            Device.TraceCost("D", (int)stopwatch.ElapsedMilliseconds, "扫描数据上传");
+                stopwatch.Stop();
+                Device.TraceCost("D", (int)stopwatch.ElapsedMilliseconds, "扫描数据上传");
+            }
 
             return success;
         }
@@ -349,7 +352,7 @@ namespace DRARELOR.Channel.Client.Services
             using var span = DefaultTracer.Instance?.NewSpan("FlushData");
             // The timer is stopped before the queue is written out; _timer is null if StartUpLoad
             // was never called.
-            _timer.Dispose();
+            _timer?.Dispose();
             //强制刷新缓存到本地
             foreach (var item in this._ReadyQueue)
             {

@@ -243,11 +243,13 @@ namespace DRARELOR.Scan.ClientData.Services
         /// </summary>
         private bool CheckVersion(string upver, string curver)
         {
-            // Compares major, minor, then patch; both strings need at least three numeric parts or
-            // indexing throws, and equal versions return false.
+            // Compares major, minor, then patch; a missing part counts as 0 (an empty local version
+            // is 0.0.0), and equal versions return false.
             var upvers = upver.SplitAsInt(".");
             var curvers = curver.SplitAsInt(".");
             if (upvers.Length == 0) return false;
+            Array.Resize(ref upvers, Math.Max(upvers.Length, 3));
+            Array.Resize(ref curvers, Math.Max(curvers.Length, 3));
             if (upvers[0] > curvers[0]) return true;
             else if (upvers[0] < curvers[0]) return false;
             if (upvers[1] > curvers[1]) return true;
