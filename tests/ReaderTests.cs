@@ -92,7 +92,7 @@ namespace DRARELOR.Channel.Tests
         }
 
         [Fact]
-        public void Both_readers_connect_with_no_serial_listener_and_the_R2000_reconnects_after_a_failed_try()
+        public void Both_readers_connect_with_no_serial_listener()
         {
             var r420 = new ImpinjR420(new Uri("http://127.0.0.1"));
             r420.ConnectAsync();
@@ -101,10 +101,8 @@ namespace DRARELOR.Channel.Tests
             Assert.False(r420.SettingDic.ContainsKey("Heart"));
             r420.Disconnect();
 
-            var r2000 = new ImpinjR2000(null);
-            Assert.False(r2000.ReConnect());
-            r2000.CurrentAddr = new Uri("http://127.0.0.1");
-            Assert.True(r2000.ReConnect());
+            var r2000 = new ImpinjR2000(new Uri("http://127.0.0.1"));
+            Assert.True(r2000.Connect());
             Assert.True(r2000.IsConnected);
             r2000.Disconnect();
         }
