@@ -151,6 +151,27 @@ namespace DRARELOR.Channel.Tests
         }
 
         [Fact]
+        public void Every_parameter_stops_at_a_trailing_item_the_factory_cannot_decode()
+        {
+            foreach (var param in Samples())
+            {
+                var itemStart = Encode(param).Length;
+                Assert.True(AddCustom(param, new PARAM_Custom { tvCoding = true }));
+                var bits = Encode(param);
+                var decoding = System.Threading.Tasks.Task.Run(() =>
+                {
+                    var cursor = 0;
+                    var back = Decode(param.GetType(), bits, ref cursor);
+                    return (back, cursor);
+                });
+                Assert.True(decoding.Wait(5000), param.GetType().Name + ": the decoder's loop stalled");
+                Assert.True(decoding.Result.back != null, param.GetType().Name);
+                // the cursor goes back to the item it could not decode, inside the parameter
+                Assert.True(itemStart == decoding.Result.cursor, param.GetType().Name + ": cursor " + decoding.Result.cursor + ", item at " + itemStart);
+            }
+        }
+
+        [Fact]
         public void The_seven_parameters_with_their_strings_round_trip_through_text_and_xml()
         {
             var hidden = new[] { typeof(PARAM_ImpinjAntennaPolarizationCapability), typeof(PARAM_ImpinjDisabledAntennas),

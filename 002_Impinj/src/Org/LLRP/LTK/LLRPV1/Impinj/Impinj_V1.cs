@@ -256,6 +256,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 					// bad decoding
 					if (cursor > end_of_param)
 					{
+						cursor = cursor_backup;
 						break;
 					}
 					// A refused child is rewound so the caller sees the cursor at its start.
@@ -643,6 +644,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 					// bad decoding
 					if (cursor > end_of_param)
 					{
+						cursor = cursor_backup;
 						break;
 					}
 					if (!result.AddCustomParameter(custOptional))

@@ -271,13 +271,17 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 ICustom_Parameter custom = CustomParamDecodeFactory.DecodeCustomParameter(ref bit_array, ref cursor, length);
 
                 // A decoded parameter this container refuses restores cursor and ends the loop, so
-                // the caller sees the unread bytes.
+                // the caller sees the unread bytes; so does one that is not decoded or runs past msg_end.
                 if (custom != null && cursor <= msg_end) {
                     if(!instance.AddCustomParameter(custom))
                     {
                         cursor = beforeDecodeCursor;
                         break;
                     }
+                }
+                else {
+                    cursor = beforeDecodeCursor;
+                    break;
                 }
             }
             return instance;

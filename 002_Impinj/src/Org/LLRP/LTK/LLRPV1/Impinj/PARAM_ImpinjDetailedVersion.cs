@@ -587,9 +587,8 @@ get  { return this.ParameterSubtype ; }
         {
             cur_bit_pos = cursor;
             ICustom_Parameter p = CustomParamDecodeFactory.DecodeCustomParameter(ref bit_array, ref cursor, length);
-            // A null result does not stop the loop, so termination relies on the decoder advancing
-            // the cursor.
-            if (p != null && cursor <= tlv_length && !dst.AddCustomParameter(p))
+            // A null result, or one that runs past tlv_length, rewinds and stops the loop as well.
+            if (p == null || cursor > tlv_length || !dst.AddCustomParameter(p))
             {
                 cursor = cur_bit_pos;
                 break;

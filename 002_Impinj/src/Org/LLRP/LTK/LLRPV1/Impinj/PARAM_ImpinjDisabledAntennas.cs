@@ -243,7 +243,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             instance.AntennaIDs= (UInt16Array)par;
 
             // The remaining bits before msg_end are decoded as custom parameters until one is
-            // refused.
+            // refused, is not decoded or runs past msg_end.
             while (cursor < msg_end)
             {
                 int beforeDecodeCursor=cursor;
@@ -257,6 +257,10 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                         cursor = beforeDecodeCursor;
                         break;
                     }
+                }
+                else {
+                    cursor = beforeDecodeCursor;
+                    break;
                 }
             }
             return instance;

@@ -440,7 +440,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 if (rec_param != null)
                 {
                     // A nested parameter that runs past this parameter's end is dropped without
-                    // being added.
+                    // being added, and the cursor goes back to its start.
                     if (cursor <= par_length)
                     {
                         if (!tmp.AddCustomParameter(rec_param))
@@ -451,6 +451,16 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                             break;
                         }
                     }
+                    else
+                    {
+                        cursor = fixCursor;
+                        break;
+                    }
+                }
+                else
+                {
+                    cursor = fixCursor;
+                    break;
                 }
 
 

@@ -477,10 +477,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             {
                 var pos = cursor;
                 var par = CustomParamDecodeFactory.DecodeCustomParameter(ref bit_array, ref cursor, length);
-                // An extension this parameter refuses rewinds the cursor and stops the loop,
-                // leaving those bits for the caller. A null result leaves the cursor wherever the
-                // factory left it, and the loop goes on while it is still before en_pos.
-                if (par != null && cursor <= en_pos && !param.AddCustomParameter(par))
+                // An extension this parameter refuses, cannot decode or that runs past en_pos
+                // rewinds the cursor and stops the loop, leaving those bits for the caller.
+                if (par == null || cursor > en_pos || !param.AddCustomParameter(par))
                 {
                     cursor = pos;
                     break;

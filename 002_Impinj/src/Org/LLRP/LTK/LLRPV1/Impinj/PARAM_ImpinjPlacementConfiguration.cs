@@ -472,8 +472,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 				bitCount);
 			result.OrientationDegrees = (Int16)val;
 			// Whatever bits remain before the declared end are taken as custom sub-parameters. If
-			// one decodes but is not accepted, the cursor is restored to where it began and the
-			// loop stops, leaving those bits for the caller.
+			// one does not decode, runs past the end or is not accepted, the cursor is restored to
+			// where it began and the loop stops, leaving those bits for the caller.
 			while(cursor < oldBitCursor)
 			{
         int pos = cursor;
@@ -489,6 +489,11 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 						cursor = pos;
 						break;
 					}
+				}
+				else
+				{
+					cursor = pos;
+					break;
 				}
 			}
 			return result;

@@ -384,13 +384,14 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 				ICustom_Parameter p = CustomParamDecodeFactory.DecodeCustomParameter(ref bit_array, ref cursor, length);
 				if (p != null) 
 				{
-					// A sub-parameter that runs past this parameter's end stops the loop, and the
-					// one just decoded is discarded.
-					if (cursor>innerPar_lim) break;
+					// A sub-parameter that runs past this parameter's end stops the loop with the
+					// cursor back at its start, and the one just decoded is discarded.
+					if (cursor>innerPar_lim) {cursor = oldC; break;}
 					// A sub-parameter this class does not accept is left undecoded: the cursor
 					// goes back to its start, and the caller sees only the fields accepted so far.
 					if (!z.AddCustomParameter(p)) {cursor = oldC; break;}
 				}
+				else {cursor = oldC; break;}
 			}
             return z;
         }

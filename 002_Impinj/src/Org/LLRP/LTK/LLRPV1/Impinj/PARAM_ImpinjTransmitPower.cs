@@ -253,6 +253,11 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             break;
           }
         }
+        else
+        { // nothing decoded, or past param_end: rewind and stop
+          cursor = last_cursor;
+          break;
+        }
       }
       return decodedObj;
     }
