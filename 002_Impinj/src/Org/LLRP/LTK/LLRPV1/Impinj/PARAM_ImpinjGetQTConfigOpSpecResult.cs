@@ -36,6 +36,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             // Result size in bits
             Result_length = 8;
 
+            // Op Spec Id size in bits
+            QtOpSpecId_length = 16;
+
             // Data Profile size in bits
             DataProfile_length = 8;
 
