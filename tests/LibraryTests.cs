@@ -254,7 +254,7 @@ namespace DRARELOR.Channel.Tests
         }
 
         [Fact]
-        public void Uhf_reader_delivers_the_epcs_it_reads_and_refuses_to_open_without_antennas()
+        public void Uhf_reader_delivers_the_epcs_it_reads_and_refuses_to_open_without_antennas_then_opens_with_one_handler()
         {
             var tags = Path.GetTempFileName();
             var before = Environment.GetEnvironmentVariable("READER_TAGS");
@@ -275,8 +275,21 @@ namespace DRARELOR.Channel.Tests
                 Assert.True(Has(seen, "E2001234567890ABCDEF0001", "E2001234567890ABCDEF0002"), string.Join(",", seen));
 
                 error = "";
-                Assert.False(new UhfReader().OpenIPJ("127.0.0.1", ref error));
+                var again = new UhfReader();
+                var once = new List<string>();
+                again.delegateGetRfidEven += epc => { lock (once) once.Add(epc.Replace(" ", "")); };
+                Assert.False(again.OpenIPJ("127.0.0.1", ref error));
                 Assert.NotEqual("", error);
+
+                // opened again once Antennas is set: each report fires the event once
+                again.Antennas = new Dictionary<ushort, double> { { 1, 30 } };
+                Assert.True(again.OpenIPJ("127.0.0.1", ref error), error);
+                Assert.True(again.StartRead());
+                until = DateTime.Now.AddSeconds(5);
+                while (DateTime.Now < until && !Has(once, "E2001234567890ABCDEF0001", "E2001234567890ABCDEF0002")) Thread.Sleep(50);
+                Assert.True(again.StopRead());
+                Assert.True(again.CloseDevice());
+                lock (once) Assert.Equal(new[] { "E2001234567890ABCDEF0001", "E2001234567890ABCDEF0002" }, once.Take(2));
             }
             finally
             {

@@ -86,6 +86,7 @@ namespace UHFReaderDLL
                 // connected reader.
                 socketXm.Connect(readerName);
                 //订阅事件TagsReported,响应卡片
+                socketXm.TagsReported -= new ImpinjReader.TagsReportedHandler(OnTagsReported);
                 socketXm.TagsReported +=
                     new ImpinjReader.TagsReportedHandler(OnTagsReported);
                 // Starting from the reader's defaults means anything not set below keeps the
@@ -126,8 +127,8 @@ namespace UHFReaderDLL
                 socketXm.ApplySettings(settings);
                 //保存配置
                 socketXm.SaveSettings();
-                // The event handler stays attached even when a later step fails, so calling this
-                // again after a failure adds a second handler.
+                // The event handler stays attached even when a later step fails; calling this
+                // again removes it before adding it, so it is never attached twice.
                 return true;
             }
             catch (OctaneSdkException ex)
