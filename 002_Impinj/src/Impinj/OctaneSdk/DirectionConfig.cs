@@ -6,10 +6,10 @@ namespace Impinj.OctaneSdk
 {
     /// <summary>
     /// Direction settings. Each setter goes through SetProperty, so PropertyChanged is raised only
-    /// when a value really changes. The class does not declare INotifyPropertyChanged, so binding
-    /// code that looks for that interface will not find it here.
+    /// when a value really changes. The class declares INotifyPropertyChanged, so binding code
+    /// that looks for that interface finds it here.
     /// </summary>
-    public class DirectionConfig
+    public class DirectionConfig : INotifyPropertyChanged
     {
         private static readonly ushort DefaultTagAgeIntervalSeconds = 2;
 
