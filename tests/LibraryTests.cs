@@ -151,6 +151,27 @@ namespace DRARELOR.Channel.Tests
         }
 
         [Fact]
+        public void Every_parameter_stops_at_a_trailing_item_the_factory_cannot_decode()
+        {
+            foreach (var param in Samples())
+            {
+                var itemStart = Encode(param).Length;
+                Assert.True(AddCustom(param, new PARAM_Custom { tvCoding = true }));
+                var bits = Encode(param);
+                var decoding = System.Threading.Tasks.Task.Run(() =>
+                {
+                    var cursor = 0;
+                    var back = Decode(param.GetType(), bits, ref cursor);
+                    return (back, cursor);
+                });
+                Assert.True(decoding.Wait(5000), param.GetType().Name + ": the decoder's loop stalled");
+                Assert.True(decoding.Result.back != null, param.GetType().Name);
+                // the cursor goes back to the item it could not decode, inside the parameter
+                Assert.True(itemStart == decoding.Result.cursor, param.GetType().Name + ": cursor " + decoding.Result.cursor + ", item at " + itemStart);
+            }
+        }
+
+        [Fact]
         public void The_seven_parameters_with_their_strings_round_trip_through_text_and_xml()
         {
             var hidden = new[] { typeof(PARAM_ImpinjAntennaPolarizationCapability), typeof(PARAM_ImpinjDisabledAntennas),
@@ -233,7 +254,7 @@ namespace DRARELOR.Channel.Tests
         }
 
         [Fact]
-        public void Uhf_reader_delivers_the_epcs_it_reads_and_refuses_to_open_without_antennas()
+        public void Uhf_reader_delivers_the_epcs_it_reads_and_refuses_to_open_without_antennas_then_opens_with_one_handler()
         {
             var tags = Path.GetTempFileName();
             var before = Environment.GetEnvironmentVariable("READER_TAGS");
@@ -254,8 +275,21 @@ namespace DRARELOR.Channel.Tests
                 Assert.True(Has(seen, "E2001234567890ABCDEF0001", "E2001234567890ABCDEF0002"), string.Join(",", seen));
 
                 error = "";
-                Assert.False(new UhfReader().OpenIPJ("127.0.0.1", ref error));
+                var again = new UhfReader();
+                var once = new List<string>();
+                again.delegateGetRfidEven += epc => { lock (once) once.Add(epc.Replace(" ", "")); };
+                Assert.False(again.OpenIPJ("127.0.0.1", ref error));
                 Assert.NotEqual("", error);
+
+                // opened again once Antennas is set: each report fires the event once
+                again.Antennas = new Dictionary<ushort, double> { { 1, 30 } };
+                Assert.True(again.OpenIPJ("127.0.0.1", ref error), error);
+                Assert.True(again.StartRead());
+                until = DateTime.Now.AddSeconds(5);
+                while (DateTime.Now < until && !Has(once, "E2001234567890ABCDEF0001", "E2001234567890ABCDEF0002")) Thread.Sleep(50);
+                Assert.True(again.StopRead());
+                Assert.True(again.CloseDevice());
+                lock (once) Assert.Equal(new[] { "E2001234567890ABCDEF0001", "E2001234567890ABCDEF0002" }, once.Take(2));
             }
             finally
             {

@@ -36,6 +36,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             // Result size in bits
             Result_length = 8;
 
+            // Op Spec Id size in bits
+            QtOpSpecId_length = 16;
+
             // Data Profile size in bits
             DataProfile_length = 8;
 
@@ -440,7 +443,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 if (rec_param != null)
                 {
                     // A nested parameter that runs past this parameter's end is dropped without
-                    // being added.
+                    // being added, and the cursor goes back to its start.
                     if (cursor <= par_length)
                     {
                         if (!tmp.AddCustomParameter(rec_param))
@@ -451,6 +454,16 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                             break;
                         }
                     }
+                    else
+                    {
+                        cursor = fixCursor;
+                        break;
+                    }
+                }
+                else
+                {
+                    cursor = fixCursor;
+                    break;
                 }
 
 
