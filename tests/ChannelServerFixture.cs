@@ -25,10 +25,7 @@ namespace DRARELOR.Channel.Tests
         public void Start(String dataFile)
         {
             Dispose();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
 
             var exe = Path.Combine(Folder, "ChannelServer.exe");
             _process = Process.Start(new ProcessStartInfo("mono", $"\"{exe}\" {port} {dataFile}")
@@ -52,6 +49,16 @@ namespace DRARELOR.Channel.Tests
                     return false;
                 }
             }), "server stand-in did not start");
+        }
+
+        /// <summary>A loopback port that nothing listens on.</summary>
+        public static Int32 FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public void Dispose()

@@ -195,10 +195,7 @@ namespace DRARELOR.Channel.Tests
 
             // A server that answers the first request with no failures and fails the second.
             var listener = new System.Net.HttpListener();
-            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            var url = $"http://127.0.0.1:{((System.Net.IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
+            var url = $"http://127.0.0.1:{ChannelServerFixture.FreePort()}/";
             listener.Prefixes.Add(url);
             listener.Start();
             var requests = 0;
