@@ -87,26 +87,25 @@ namespace DRARELOR.Channel.Client.ChannelForm
 		{
 			InitializeComponent();
 		}
-		private void FrmExwarehouse_Load(object sender, EventArgs e)
+		private void FrmRepairIssue_Load(object sender, EventArgs e)
 		{
 			tb_order.Focus();
 			dgv_table.AutoGenerateColumns = false;
-			lab_optcategory.Text = Enum.GetName(typeof(OptionEnum), 6);
+			lab_optcategory.Text = Enum.GetName(typeof(OptionEnum), OptType);
 			lab_sitename.Text = User.Current.SiteName;
 			lab_scanman.Text = User.Current.NickName;
-			RecordConfig @record = XmlConfig<RecordConfig>.Current;
+			RecordConfig record = XmlConfig<RecordConfig>.Current;
 			// The lifetime total and pending counts start from the values saved by OnCloseing.
-			lblTotaled.Text = @record.RepairIssueTotal.ToString() ?? "";
-			lblUnUpload.Text = @record.RepairIssueUnupload.ToString() ?? "";
+			lblTotaled.Text = record.RepairIssueTotal.ToString();
+			lblUnUpload.Text = record.RepairIssueUnupload.ToString();
 			Task.Run(() =>
 			{
 				try
 				{
-					int num = this.CheckReader();
 					// CheckReader returns -1 for no connection and 1 for authorised. Any other
 					// value is treated as an unlicensed reader, and the Start button stays
 					// disabled.
-					switch (num)
+					switch (this.CheckReader())
 					{
 						case -1:
 							base.Invoke(new Action(() => FrmMessageBox.ZShow("检查读卡器连接状态", true)));
@@ -173,12 +172,12 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			// The form may close only when no scanned entry is still waiting for upload. A refused
 			// close saves nothing, since the labels already add this session's counts to the baseline.
 			if (BaseForm.Data.Count != 0) return false;
-			RecordConfig @record = XmlConfig<RecordConfig>.Current;
+			RecordConfig record = XmlConfig<RecordConfig>.Current;
 			// The label texts are stored as the new baseline. A text that does not parse is saved
 			// as 0.
-			@record.RepairIssueTotal = this.lblTotaled.Text.ToInt(0);
-			@record.RepairIssueUnupload = this.lblUnUpload.Text.ToInt(0);
-			@record.Save();
+			record.RepairIssueTotal = this.lblTotaled.Text.ToInt(0);
+			record.RepairIssueUnupload = this.lblUnUpload.Text.ToInt(0);
+			record.Save();
 			return BaseForm.Data.Count == 0;
 		}
 		private void btn_process_Click(object sender, EventArgs e)
@@ -201,8 +200,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
 		private void dgv_AddDataList(ChannelModel model)
 		{
 			string key = model.RfidCode + "_" + model.DeliveryOrder + "_" + model.ScanSiteCode;
-			ChannelModel channelModel;
-			if (BaseForm.Data.TryGetValue(key, out channelModel))
+			if (BaseForm.Data.TryGetValue(key, out ChannelModel channelModel))
 			{
 				channelModel.ScanManCode = model.ScanManCode;
 				channelModel.ScanSiteCode = model.ScanSiteCode;
@@ -220,37 +218,34 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			if ((DateTime.Now - RefreshTimeExpire).TotalMilliseconds > 400.0)
 			{
 				RefreshTimeExpire = DateTime.Now;
-				System.Collections.Generic.IEnumerable<ChannelModel> enumerable = (from d in BaseForm.Data.Values.OrderByDescending((ChannelModel d) => d.ScanTime)
-				select d).Take(50);
-				base.Invoke(new Action(() => dgv_table.DataSource = enumerable.ToList()));
+				var list = BaseForm.Data.Values.OrderByDescending(d => d.ScanTime).Take(50);
+				base.Invoke(new Action(() => dgv_table.DataSource = list.ToList()));
 			}
 		}
 		private void Refresh_DataList()
 		{
-			RecordConfig @record = XmlConfig<RecordConfig>.Current;
+			RecordConfig record = XmlConfig<RecordConfig>.Current;
 			// UpLoadTotal is clamped to ScanTotal so the session adds nothing negative to the
 			// pending count. For example, stored pending 3, ScanTotal 10 and UpLoadTotal 7 show 3
 			// + 10 - 7 = 6.
-			bool flag = this.ScanTotal < this.UpLoadTotal;
-			if (flag)
+			if (this.ScanTotal < this.UpLoadTotal)
 			{
 				this.UpLoadTotal = this.ScanTotal;
 			}
 			base.Invoke(new Action(() => this.lblScanned.Text = this.Scaned.ToString()));
-			base.Invoke(new Action(() => lblUnUpload.Text = (@record.RepairIssueUnupload + this.ScanTotal - this.UpLoadTotal).ToString()));
-			base.Invoke(new Action(() => lblTotaled.Text = (@record.RepairIssueTotal + this.ScanTotal).ToString()));
+			base.Invoke(new Action(() => lblUnUpload.Text = (record.RepairIssueUnupload + this.ScanTotal - this.UpLoadTotal).ToString()));
+			base.Invoke(new Action(() => lblTotaled.Text = (record.RepairIssueTotal + this.ScanTotal).ToString()));
 			RecordModel recordModel = new RecordModel
 			{
 				Type = "RepairIssue",
-				Total = @record.RepairIssueTotal + this.ScanTotal,
-				Unupload = @record.RepairIssueUnupload + this.ScanTotal - this.UpLoadTotal
+				Total = record.RepairIssueTotal + this.ScanTotal,
+				Unupload = record.RepairIssueUnupload + this.ScanTotal - this.UpLoadTotal
 			};
 			// The same totals shown in the labels are sent as a "RepairIssue" record off the UI
 			// thread.
 			Task.Run(() => this.Channel.AddRecordList(recordModel));
-			System.Collections.Generic.IEnumerable<ChannelModel> enumerable = (from d in BaseForm.Data.Values.OrderByDescending((ChannelModel d) => d.ScanTime)
-			select d).Take(100);
-			base.Invoke(new Action(() => dgv_table.DataSource = enumerable.ToList()));
+			var list = BaseForm.Data.Values.OrderByDescending(d => d.ScanTime).Take(100);
+			base.Invoke(new Action(() => dgv_table.DataSource = list.ToList()));
 		}
 		public override void OnUpload(IDictionary<string, string> error, IList<string> success)
 		{
@@ -258,39 +253,31 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			// is counted once.
 			foreach (string key in success)
 			{
-				ChannelModel channelModel;
-				if (BaseForm.Data.TryRemove(key, out channelModel))
+				if (BaseForm.Data.TryRemove(key, out _))
 				{
 					Interlocked.Increment(ref UpLoadTotal);
 				}
 			}
 			// Failed keys stay in BaseForm.Data marked CheckError with the server message. They
 			// remain pending and keep the form from closing.
-			using (IEnumerator<KeyValuePair<string, string>> enumerator2 = error.GetEnumerator())
+			foreach (KeyValuePair<string, string> kvp in error)
 			{
-				while (enumerator2.MoveNext())
+				BaseForm.Data.TryGetValue(kvp.Key, out ChannelModel channelModel);
+				if (channelModel != null)
 				{
-					KeyValuePair<string, string> kvp = enumerator2.Current;
-					ChannelModel channelModel;
-					BaseForm.Data.TryGetValue(kvp.Key, out channelModel);
-					if (channelModel != null)
-					{
-						channelModel.Remark = (kvp.Value ?? "");
-						channelModel.Status = UploadStatusEnum.CheckError;
-					}
+					channelModel.Remark = (kvp.Value ?? "");
+					channelModel.Status = UploadStatusEnum.CheckError;
 				}
 			}
 		}
 		public override void OnScanError(object obj)
 		{
-			string str = "扫描过程异常：" + obj;
-			string text = this.lab_error.Text ?? "";
+			string msg = "扫描过程异常：" + obj;
 			// The label is updated only when the message text changes, which avoids an Invoke for
 			// every repeated reader error.
-			bool flag = str.Trim() != text.Trim();
-			if (flag)
+			if (msg.Trim() != (this.lab_error.Text ?? "").Trim())
 			{
-				base.Invoke(new Action(() => lab_error.Text = str));
+				base.Invoke(new Action(() => lab_error.Text = msg));
 			}
 		}
 
@@ -316,8 +303,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
 		private bool CheckSn()
 		{
 			string currentSerialNum = Factory.CurrentSerialNum;
-			bool flag = currentSerialNum.IsNullOrEmpty() || Factory.reader == null || !Factory.reader.IsConnected;
-			if (flag)
+			if (currentSerialNum.IsNullOrEmpty() || Factory.reader == null || !Factory.reader.IsConnected)
 			{
 				FrmMessageBox.ZShow("请检查读卡器设备连接是否正常", true);
 				return false;
@@ -327,11 +313,9 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			IDictionary<string, object> result = Task.Run(() => DBServer.VaildSN(currentSerialNum, User.Current.NickName, User.Current.UserCode, User.Current.SiteCode)).Result;
 			// A non-empty LegalSN list takes precedence. The serial must then be in it, whatever
 			// the server said.
-			bool flag2 = this.Factory.LegalSN.Count > 0;
-			if (flag2)
+			if (this.Factory.LegalSN.Count > 0)
 			{
-				bool flag3 = !this.Factory.LegalSN.Contains(currentSerialNum);
-				if (flag3)
+				if (!this.Factory.LegalSN.Contains(currentSerialNum))
 				{
 					FrmMessageBox.ZShow("检查连接读卡器序列号未授权，请加钉钉群反馈，紧急情况请拨打电话010-00000000-0", true);
 					return false;
@@ -339,14 +323,11 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			}
 			else
 			{
-				bool flag4 = !this.Factory.VaildSerianNumber();
-				if (flag4)
+				if (!this.Factory.VaildSerianNumber())
 				{
-					object obj;
-					result.TryGetValue("result", out obj);
+					result.TryGetValue("result", out object obj);
 					// A missing or non-boolean "result" value counts as not authorised.
-					bool flag5 = !obj.ToBoolean(false);
-					if (flag5)
+					if (!obj.ToBoolean(false))
 					{
 						FrmMessageBox.ZShow("检查连接读卡器序列号未授权，请加钉钉群反馈，紧急情况请拨打电话010-00000000-0", true);
 						return false;
@@ -359,8 +340,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
 		{
 			string deliveryOrder = this.tb_order.Text?.Trim();
 			string siteCode = User.Current.SiteCode;
-			bool flag = deliveryOrder.IsNullOrEmpty();
-			if (flag)
+			if (deliveryOrder.IsNullOrEmpty())
 			{
 				FrmMessageBox.ZShow("交货单不能为空", true);
 				return false;
@@ -369,15 +349,13 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			{
 				// Category 6 is the operation type sent for this form. The server decides whether
 				// the note belongs to it.
-				System.Threading.Tasks.Task<DeliveryOrderModel> task = Task.Run(() => DBServer.CheckDeliveryOrder(new
+				DeliveryModel = Task.Run(() => DBServer.CheckDeliveryOrder(new
 				{
 					number = deliveryOrder,
 					scanSite = siteCode,
-					category = 6
-				}));
-				DeliveryModel = task.Result;
-				bool flag2 = this.DeliveryModel == null || this.DeliveryModel.DeliveryOrderNumber.IsNullOrEmpty();
-				if (flag2)
+					category = OptType
+				})).Result;
+				if (this.DeliveryModel == null || this.DeliveryModel.DeliveryOrderNumber.IsNullOrEmpty())
 				{
 					FrmMessageBox.ZShow("交货单校验失败", true);
 					this.tb_order.Focus();
@@ -385,26 +363,24 @@ namespace DRARELOR.Channel.Client.ChannelForm
 				}
 				// Tags are sent on to the note's destination site through LinkSiteCode.
 				DeliveryModel.LinkSiteCode = this.DeliveryModel.DestinationCode;
-				this.lab_optcategory.Text = ((OptionEnum)this.DeliveryModel.Type).ToString() ?? "";
+				this.lab_optcategory.Text = ((OptionEnum)this.DeliveryModel.Type).ToString();
 				lab_linksite.Text = DeliveryModel.DestinationName;
-				lab_total.Text = DeliveryModel.Num.ToString() ?? "";
-				base.Invoke(new Action(() => lblScanned.Text = 0.ToString() ?? ""));
+				lab_total.Text = DeliveryModel.Num.ToString();
+				base.Invoke(new Action(() => lblScanned.Text = "0"));
 				return true;
 			}
 			catch (Exception ex)
 			{
-				AggregateException ex2 = ex as AggregateException;
-				if (ex2 != null)
+				if (ex is AggregateException aggregate)
 				{
 					// Server code 601 means the note was rejected, not that the network failed. It
 					// is carried as the inner exception of the first task exception.
-					NewLife.Remoting.ApiException ex3 = ex2.InnerExceptions[0].InnerException as NewLife.Remoting.ApiException;
-					if (ex3 != null && ex3.Code == 601)
+					if (aggregate.InnerExceptions[0].InnerException is NewLife.Remoting.ApiException apiException && apiException.Code == 601)
 					{
 						FrmMessageBox.ZShow("交货单验证失败", true);
 						return false;
 					}
-					if (ex2.InnerExceptions[0] is TimeoutException)
+					if (aggregate.InnerExceptions[0] is TimeoutException)
 					{
 						FrmMessageBox.ZShow("网络请求超时", true);
 						return false;
@@ -421,16 +397,15 @@ namespace DRARELOR.Channel.Client.ChannelForm
 		/// </summary>
 		private GraphicsPath GetRoundedRectPath(Rectangle rect, int radius)
 		{
-			int num = radius;
-			Rectangle rect2 = new Rectangle(rect.Location, new Size(num, num));
+			Rectangle arcRect = new Rectangle(rect.Location, new Size(radius, radius));
 			GraphicsPath graphicsPath = new GraphicsPath();
-			graphicsPath.AddArc(rect2, 180f, 90f);
-			rect2.X = rect.Right - num;
-			graphicsPath.AddArc(rect2, 270f, 90f);
-			rect2.Y = rect.Bottom - num;
-			graphicsPath.AddArc(rect2, 0f, 90f);
-			rect2.X = rect.Left;
-			graphicsPath.AddArc(rect2, 90f, 90f);
+			graphicsPath.AddArc(arcRect, 180f, 90f);
+			arcRect.X = rect.Right - radius;
+			graphicsPath.AddArc(arcRect, 270f, 90f);
+			arcRect.Y = rect.Bottom - radius;
+			graphicsPath.AddArc(arcRect, 0f, 90f);
+			arcRect.X = rect.Left;
+			graphicsPath.AddArc(arcRect, 90f, 90f);
 			graphicsPath.CloseFigure();
 			return graphicsPath;
 		}
@@ -439,35 +414,32 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			bool result;
 			try
 			{
-				bool flag = !this.CheckSn();
-				if (flag)
+				if (!this.CheckSn())
 				{
 					result = false;
 				}
 				else
 				{
-					bool flag2 = this.CheckOrder();
-					if (flag2)
+					bool checkResult = this.CheckOrder();
+					if (checkResult)
 					{
 						// The reader starts only after both the licence check and the note check
 						// pass. If either fails, isStart stays false.
 						Factory.reader.Start();
 						// The scanned count is kept when the same delivery note is started again.
 						// It is reset only when the note changes.
-						bool flag3 = this.currentCode.IsNullOrEmpty() || this.currentCode != this.DeliveryModel.DeliveryOrderNumber;
-						if (flag3)
+						if (this.currentCode.IsNullOrEmpty() || this.currentCode != this.DeliveryModel.DeliveryOrderNumber)
 						{
 							this.Scaned = 0;
 						}
 						this.currentCode = this.DeliveryModel.DeliveryOrderNumber;
 					}
-					result = flag2;
+					result = checkResult;
 				}
 			}
 			catch (Exception ex)
 			{
-				AggregateException ex2 = ex as AggregateException;
-				if (ex2 != null && ex2.InnerExceptions[0] is TimeoutException)
+				if (ex is AggregateException aggregate && aggregate.InnerExceptions[0] is TimeoutException)
 				{
 					FrmMessageBox.ZShow("网络请求超时", true);
 					result = false;
@@ -506,14 +478,12 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			// dgv_AddDataList and OnUpload look up BaseForm.Data by the same shape, so all three
 			// places must build it identically.
 			string key = code + "_" + this.DeliveryModel.DeliveryOrderNumber + "_" + User.Current.SiteCode;
-			RegexConfig @config = XmlConfig<RegexConfig>.Current;
-			bool flag = RepeatCache.ContainsKey(key);
-			if (!flag)
+			RegexConfig config = XmlConfig<RegexConfig>.Current;
+			if (!RepeatCache.ContainsKey(key))
 			{
 				// A code that fails the configured pattern is only logged. It is not cached, so
 				// each later read of it is checked and logged again.
-				bool flag2 = Regex.IsMatch(code, config.Regex);
-				if (flag2)
+				if (Regex.IsMatch(code, config.Regex))
 				{
 					ChannelModel model = new ChannelModel
 					{
@@ -532,13 +502,11 @@ namespace DRARELOR.Channel.Client.ChannelForm
 					// RepeatCache is filled only after the queue and grid calls start. The Data
 					// check also stops a tag from being queued twice while its cache entry is not
 					// yet written.
-					bool flag3 = !BaseForm.Data.ContainsKey(key);
-					if (flag3)
+					if (!BaseForm.Data.ContainsKey(key))
 					{
 						Task.Run(() => Channel.AddToQueue(model));
 						Task.Run(() => dgv_AddDataList(model));
-						object obj;
-						RepeatCache.TryAdd(key, 1, false, out obj);
+						RepeatCache.TryAdd(key, 1, false, out _);
 					}
 				}
 				else
@@ -556,22 +524,18 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			// Enter, or a wired scanner that ends its input with Enter, goes through this path.
 			// With auto-start checked it toggles scanning. Otherwise it only validates the note
 			// and resets the scanned count.
-			bool flag = e.KeyChar == '\r';
-			if (flag)
+			if (e.KeyChar == '\r')
 			{
-				bool @checked = this.cb_auto.Checked;
-				if (@checked)
+				if (this.cb_auto.Checked)
 				{
-					bool flag2 = this.isStart;
-					if (flag2)
+					if (this.isStart)
 					{
 						this.isStart = false;
 						this.Stop();
 					}
 					else
 					{
-						bool flag3 = this.Start();
-						if (flag3)
+						if (this.Start())
 						{
 							this.isStart = true;
 						}
@@ -966,7 +930,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
 			base.MinimizeBox = false;
 			base.Name = "FrmRepairIssue";
 			this.Text = "DepotRepair";
-			base.Load += new System.EventHandler(this.FrmExwarehouse_Load);
+			base.Load += new System.EventHandler(this.FrmRepairIssue_Load);
 			this.panel1.ResumeLayout(false);
 			this.panel3.ResumeLayout(false);
 			this.panel3.PerformLayout();
