@@ -37,9 +37,9 @@ namespace DRARELOR.Channel.Client.Services
         public Action<ChannelModel> NonUploadData { get; set; }
 
         private BackUpDataService _BackUpDataService = new BackUpDataService();
-        public ChannelService(IServiceFactory face, IDeviceService dev)
+        public ChannelService(IServiceFactory factory, IDeviceService dev)
         {
-            this.Factory = face;
+            this.Factory = factory;
             this.Device = dev;
             _BackUpDataService.Start();
         }
@@ -109,7 +109,7 @@ namespace DRARELOR.Channel.Client.Services
         {
             var list = new List<ChannelModel>();
             var result = new Dictionary<string, string>();
-            var errorRFIDs = new List<string>();
+            var uploadedKeys = new List<string>();
             try
             {
                 // Keys is a snapshot; items added during this pass wait for the next tick.
@@ -165,7 +165,7 @@ namespace DRARELOR.Channel.Client.Services
                         if (currentResult == null)
                         {
                             //上传成功都舍弃
-                            errorRFIDs.Add(key);
+                            uploadedKeys.Add(key);
                             result.Remove(key);
                         }
                         else
@@ -185,7 +185,7 @@ namespace DRARELOR.Channel.Client.Services
                 else
                 {
                     result = new Dictionary<string, string>();
-                    errorRFIDs = list.Select(e => e.RfidCode + "_" + e.DeliveryOrder + "_" + e.ScanSiteCode).ToList();
+                    uploadedKeys = list.Select(e => e.RfidCode + "_" + e.DeliveryOrder + "_" + e.ScanSiteCode).ToList();
                 }
             }
             catch (Exception ex)
@@ -207,9 +207,9 @@ namespace DRARELOR.Channel.Client.Services
             finally
             {
 
-                if (errorRFIDs.Any() || result.Any())
+                if (uploadedKeys.Any() || result.Any())
                 {
-                    OnUpload?.Invoke(result, errorRFIDs);
+                    OnUpload?.Invoke(result, uploadedKeys);
                     // With more than one batch still waiting, the timer fires again at once
                     // instead of waiting for ProcessPeriod.
                     if (this._ReadyQueue.Count > this.BatchSize)
@@ -252,10 +252,10 @@ namespace DRARELOR.Channel.Client.Services
         //重要逻辑
         private IList<ChannelResultModel> uploadRFID(IList<ChannelModel> uploadDatas)
         {
-            List<ChannelResultModel> success = new List<ChannelResultModel>();
+            List<ChannelResultModel> failures = new List<ChannelResultModel>();
             if (uploadDatas == null || uploadDatas.Count == 0)
             {
-                return success;
+                return failures;
             }
             var stopwatch = new System.Diagnostics.Stopwatch();
             stopwatch.Start();
@@ -288,20 +288,20 @@ namespace DRARELOR.Channel.Client.Services
                                                 .PostAsync<IList<ChannelResultModel>>("RFID/BasicData/uploadRFID", models).Result;
                     if (result != null && result.Count > 0)
                     {
-                        success.AddRange(result);
+                        failures.AddRange(result);
                     }
                     sent.AddRange(group);
                 }
-                if (success == null || success.Count == 0)
+                if (failures == null || failures.Count == 0)
                 {
-                    return success;
+                    return failures;
                 }
             }
             catch (Exception ex)
             {
                 _span?.SetError(ex, null);
                 //上传异常后，已上传分组的结果保留
-                success.AddRange(uploadDatas.Except(sent).Select(e => new ChannelResultModel
+                failures.AddRange(uploadDatas.Except(sent).Select(e => new ChannelResultModel
                 {
                     Code = e.RfidCode,
                     DeliveryOrder = e.DeliveryOrder,
@@ -315,13 +315,13 @@ namespace DRARELOR.Channel.Client.Services
                 foreach (var item in uploadDatas)
                 {
                     // No failures means every item uploaded, so its local copy is removed.
-                    if (success == null || success.Count == 0)
+                    if (failures == null || failures.Count == 0)
                     {
                         RBKHelper.Delete(item);
                     }
                     else
                     {
-                        var currentOne = success.Find(e => e.Code == item.RfidCode);
+                        var currentOne = failures.Find(e => e.Code == item.RfidCode);
                         if (currentOne != null)
                         {
                             item.Remark = currentOne.Remark;
@@ -341,7 +341,7 @@ namespace DRARELOR.Channel.Client.Services
                 Device.TraceCost("D", (int)stopwatch.ElapsedMilliseconds, "扫描数据上传");
             }
 
-            return success;
+            return failures;
         }
         public int GetQueueCount()
         {
