@@ -131,7 +131,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             if (e.Clicks == 1 && e.Button == MouseButtons.Left)
             {
                 FrmMessageBox.ReleaseCapture();
-                FrmMessageBox.SendMessage(Handle, 0x00A1, 0x0002, 0);
+                FrmMessageBox.SendMessage(Handle, 0x00A1, HTCAPTION, 0);
             }
         }
 
@@ -140,7 +140,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             if (e.Clicks == 1 && e.Button == MouseButtons.Left)
             {
                 FrmMessageBox.ReleaseCapture();
-                FrmMessageBox.SendMessage(Handle, 0x00A1, 0x0002, 0);
+                FrmMessageBox.SendMessage(Handle, 0x00A1, HTCAPTION, 0);
             }
         }
 
@@ -209,7 +209,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             {
                 int enabled = 0;
                 DwmIsCompositionEnabled(ref enabled);
-                return (enabled == 1) ? true : false;
+                return enabled == 1;
             }
             return false;
         }
