@@ -96,8 +96,8 @@ namespace DRARELOR.Channel.Client.ChannelForm
                 }
 
                 set.RxSensitivity = -45;
-                set.ReadModel = 1002;
-                set.SearchModel = 1;
+                set.ReadModel = (int)ReaderMode.AutoSetDenseReaderDeepScan;
+                set.SearchModel = (int)SearchMode.SingleTarget;
                 set.Save();
 
                 // Reloading refreshes the boxes from the saved config. Reset does not reconnect
@@ -135,9 +135,9 @@ namespace DRARELOR.Channel.Client.ChannelForm
                 var arrInt = arrString.SplitAsInt(",").ToList();
 
                 // 功率
-                double power = (tb_Power.Text.ToDouble());
+                double power = tb_Power.Text.ToDouble();
 
-                double rx = (tb_Rx.Text.ToDouble());
+                double rx = tb_Rx.Text.ToDouble();
 
 
                 var set = XmlConfig<ReaderConfig>.Current;
@@ -164,10 +164,10 @@ namespace DRARELOR.Channel.Client.ChannelForm
                 var category = ((KeyValuePair<string, ReaderMachineCatgory>)cb_readernum.SelectedItem).Value;
                 // Records whether the model changed, so that ReloadConfig knows to build a new
                 // reader client instead of updating the current one.
-                bool changesels = false;
+                bool categoryChanged = false;
                 if (category != set.ReaderCategory)
                 {
-                    changesels = true;
+                    categoryChanged = true;
                     set.ReaderCategory = category;
                 }
 
@@ -192,7 +192,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
                 tb_Power.Text = power.ToString();
                 tb_Rx.Text = rx.ToString();
 
-                ReloadConfig(set, changesels);
+                ReloadConfig(set, categoryChanged);
                 panel1.Focus();
 
                 FrmMessageBox.ZShow("保存配置成功,自动尝试重新连接！", true);
@@ -341,12 +341,12 @@ namespace DRARELOR.Channel.Client.ChannelForm
 
             ip = ip.Trim();
             //匹配ip地址和端口的正则表达式
-            string regex1 =
+            string ipPortPattern =
                 @"^(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\.(\d{1,2}|1\d\d|2[0-4]\d|25[0-5])\:([0-9]|[1-9]\d{1,3}|[1-5]\d{4}|6[0-4]\d{3}|65[0-4]\d{2}|655[0-2]\d|6553[0-5])$";
             // The address-only form; any other trailing text fails both patterns.
-            string regex2 = @"^((2[0-4]\d|25[0-5]|[01]?\d\d?)\.){3}(2[0-4]\d|25[0-5]|[01]?\d\d?)$";
+            string ipPattern = @"^((2[0-4]\d|25[0-5]|[01]?\d\d?)\.){3}(2[0-4]\d|25[0-5]|[01]?\d\d?)$";
 
-            if (Regex.IsMatch(ip, regex1) || Regex.IsMatch(ip, regex2))
+            if (Regex.IsMatch(ip, ipPortPattern) || Regex.IsMatch(ip, ipPattern))
             {
                 return true;
             }
