@@ -16,7 +16,7 @@ namespace DRARELOR.Channel.Client.Common
     public class ImpinjR2000 : IReadMachine
     {
         //创建回调
-        private RFIDCallBack elegateRFIDCallBack;
+        private RFIDCallBack rfidCallBack;
         /// <summary>
         /// 使用指定连接地址初始化
         /// </summary>
@@ -33,7 +33,7 @@ namespace DRARELOR.Channel.Client.Common
         public void Init()
         {
             //创建回调
-            elegateRFIDCallBack = new RFIDCallBack(reportData);
+            rfidCallBack = new RFIDCallBack(reportData);
             ReaderSetting = XmlConfig<ReaderConfig>.Current;
         }
 
@@ -61,7 +61,7 @@ namespace DRARELOR.Channel.Client.Common
                     if (_frmHandle > 0)
                     {
                         //初始化设备
-                        RWDev.InitRFIDCallBack(elegateRFIDCallBack, true, handle);
+                        RWDev.InitRFIDCallBack(rfidCallBack, true, handle);
 
                         //设置蜂鸣器
                         RWDev.SetBeepNotification(ref _fComAdr, (byte)ReaderSetting.IsBee.ToInt(), _frmHandle);
@@ -116,7 +116,7 @@ namespace DRARELOR.Channel.Client.Common
                             if (handle > 0)
                             {
                                 //初始化设备
-                                RWDev.InitRFIDCallBack(elegateRFIDCallBack, true, handle);
+                                RWDev.InitRFIDCallBack(rfidCallBack, true, handle);
 
                                 //设置蜂鸣器
                                 RWDev.SetBeepNotification(ref _fComAdr, (byte)config.IsBee.ToInt(), _frmHandle);
@@ -288,12 +288,11 @@ namespace DRARELOR.Channel.Client.Common
         /// </summary>
         private void reportData(IntPtr p, int nEvt)
         {
-            RFIDTag rFIDTag = new RFIDTag();
-            rFIDTag = (RFIDTag)Marshal.PtrToStructure(p, typeof(RFIDTag));
+            RFIDTag tag = (RFIDTag)Marshal.PtrToStructure(p, typeof(RFIDTag));
             var dic = new Dictionary<string, object>()
             {
-                {"Epc",rFIDTag.UID },
-                {"AntennaPortNumber",rFIDTag.ANT }
+                {"Epc",tag.UID },
+                {"AntennaPortNumber",tag.ANT }
             };
             Task.Run(() => { ReadData?.Invoke(this, dic); });
         }
