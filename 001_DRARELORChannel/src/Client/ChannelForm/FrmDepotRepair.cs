@@ -77,7 +77,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
 
                 try
                 {
-                    Factory.reader.ReadData = new Action<IReadMachine, IDictionary<string, object>>(Reader_TagsReported);
+                    Factory.reader.ReadData = Reader_TagsReported;
                 }
                 catch (Exception ex)
                 {
@@ -110,7 +110,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             Rectangle rect = new Rectangle(0, 0, panel1.Width, panel1.Height);
             using var path = GetRoundedRectPath(rect, 13); // 13为圆角半径
             var old = panel1.Region;
-            panel1.Region = (new Region(path));
+            panel1.Region = new Region(path);
             old?.Dispose();
         }
         public override bool OnCloseing()
@@ -138,7 +138,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             Invoke(new Func<string>(() => { return lab_error.Text = ""; }));//清空错误
             if (!isStart)
             {                
-                Factory.SetScanError(new Action<Object>(OnScanError));//读取设备调用动作函数
+                Factory.SetScanError(OnScanError);//读取设备调用动作函数
                 isStart = Start();               
             }
             else

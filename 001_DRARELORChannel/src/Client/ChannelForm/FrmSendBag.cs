@@ -169,8 +169,8 @@ namespace DRARELOR.Channel.Client.ChannelForm
 
         private void panel1_Paint(object sender, PaintEventArgs e)
         {
-            Rectangle Bounds = new Rectangle(0, 0, panel1.Width, panel1.Height); // 添加变量定义控件的绘制范围
-            using GraphicsPath path = GetRoundedRectPath(Bounds, 13);
+            Rectangle rect = new Rectangle(0, 0, panel1.Width, panel1.Height); // 添加变量定义控件的绘制范围
+            using GraphicsPath path = GetRoundedRectPath(rect, 13);
             // Setting Region clips the panel to the rounded path, and this is done on every paint,
             // so the shape follows resizing. The replaced region is released.
             var old = panel1.Region;
@@ -520,7 +520,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
                         FrmMessageBox.ZShow("交货单验证失败", true);
                         return false;
                     }
-                    else if (agr.InnerExceptions[0] is TimeoutException ex2)
+                    else if (agr.InnerExceptions[0] is TimeoutException)
                     {
                         FrmMessageBox.ZShow("网络请求超时", true);
                         return false;
@@ -584,7 +584,7 @@ namespace DRARELOR.Channel.Client.ChannelForm
             catch (Exception ex)
             {
 
-                if (ex is AggregateException agr && agr.InnerExceptions[0] is TimeoutException ex2)
+                if (ex is AggregateException agr && agr.InnerExceptions[0] is TimeoutException)
                 {
                     FrmMessageBox.ZShow("网络请求超时", true);
                 }
