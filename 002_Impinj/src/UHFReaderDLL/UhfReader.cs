@@ -36,7 +36,7 @@ namespace UHFReaderDLL
         /// <summary>
         /// Created once per instance; the same reader object is reused across open and close calls.
         /// </summary>
-        private ImpinjReader socketXm = new ImpinjReader();
+        private ImpinjReader reader = new ImpinjReader();
 
         /// <summary>
         /// Leaves Antennas null, so OpenIPJ throws inside its loop and returns false until Antennas
@@ -69,7 +69,6 @@ namespace UHFReaderDLL
         {
             // A report with no tags throws here, on the SDK's event thread rather than in the
             // caller.
-            Tag tag = report.Tags[0];
             delegateGetRfidEven?.Invoke(report.Tags[0].Epc.ToHexString());
         }
 
@@ -84,14 +83,14 @@ namespace UHFReaderDLL
             {
                 // Connect must come before QueryDefaultSettings, which reads the defaults from the
                 // connected reader.
-                socketXm.Connect(readerName);
+                reader.Connect(readerName);
                 //订阅事件TagsReported,响应卡片
-                socketXm.TagsReported -= new ImpinjReader.TagsReportedHandler(OnTagsReported);
-                socketXm.TagsReported +=
+                reader.TagsReported -= new ImpinjReader.TagsReportedHandler(OnTagsReported);
+                reader.TagsReported +=
                     new ImpinjReader.TagsReportedHandler(OnTagsReported);
                 // Starting from the reader's defaults means anything not set below keeps the
                 // reader's own value.
-                Settings settings = socketXm.QueryDefaultSettings();
+                Settings settings = reader.QueryDefaultSettings();
                 
                 //Report Configuration  配置卡片数据读取格式
                 settings.Report.IncludeAntennaPortNumber = true;
@@ -124,9 +123,9 @@ namespace UHFReaderDLL
 
                 // Settings must be applied before SaveSettings, which stores what is currently
                 // applied on the reader.
-                socketXm.ApplySettings(settings);
+                reader.ApplySettings(settings);
                 //保存配置
-                socketXm.SaveSettings();
+                reader.SaveSettings();
                 // The event handler stays attached even when a later step fails; calling this
                 // again removes it before adding it, so it is never attached twice.
                 return true;
@@ -152,13 +151,13 @@ namespace UHFReaderDLL
         {
             try
             {
-                socketXm.Start();
+                reader.Start();
                 return true;
             }
             catch
             {
               // Any failure, including a reader that is not connected, is reported only as false.
-              return false; ;
+              return false;
             }
             
         }
@@ -169,7 +168,7 @@ namespace UHFReaderDLL
         {
             try
             {
-                socketXm.Stop();
+                reader.Stop();
                 return true;
             }
             catch
@@ -187,23 +186,23 @@ namespace UHFReaderDLL
             {
                 // The handler is detached only while connected; after a dropped connection it
                 // stays attached.
-                if (socketXm!=null && socketXm.IsConnected)
+                if (reader!=null && reader.IsConnected)
                 {
                     // Removal works with a new delegate instance because delegates to the same
                     // method and target compare equal.
-                    socketXm.TagsReported -= new ImpinjReader.TagsReportedHandler(OnTagsReported);//释放事件
+                    reader.TagsReported -= new ImpinjReader.TagsReportedHandler(OnTagsReported);//释放事件
                     // Status is queried again because IsConnected may lag behind the actual link
                     // state.
-                    ConnectionStatus cs = socketXm.QueryStatus();//查询状态
+                    ConnectionStatus cs = reader.QueryStatus();//查询状态
                     if (cs.IsConnected)
                     {
-                        socketXm.Stop();
-                        socketXm.Disconnect();
+                        reader.Stop();
+                        reader.Disconnect();
                     }
                 }
                 return true;
             }
-            catch (Exception e1)
+            catch (Exception)
             {
                 return false;
             }
