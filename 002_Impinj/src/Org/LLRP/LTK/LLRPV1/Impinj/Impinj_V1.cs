@@ -238,8 +238,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			{				
 				// The Doppler frequency is always read as a signed 16-bit value, matching the
 				// short field.
-				int length2 = 16;
-				Util.ConvertBitArrayToObj(ref bit_array,ref cursor, out objValue, typeof(System.Int16), length2);			
+				int field_len = 16;
+				Util.ConvertBitArrayToObj(ref bit_array,ref cursor, out objValue, typeof(System.Int16), field_len);			
 			
 				result.DopplerFrequency = (System.Int16)objValue;
 			} 
@@ -313,8 +313,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
         static public PARAM_ImpinjRFDopplerFrequency FromXmlNode(XmlNode node)
         {
             // used to keep track of what node has been parsed
-            ArrayList PARAM_Custom;
-            PARAM_Custom = new ArrayList();
+            ArrayList parsedNodes;
+            parsedNodes = new ArrayList();
 
             XmlNamespaceManager xmlnsManager = new XmlNamespaceManager(node.OwnerDocument.NameTable);
             xmlnsManager.AddNamespace("", LLRP_Constants.LLRPNamespace);
@@ -340,14 +340,14 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 {
                     // Nodes already added are tracked so the same XML child is never decoded
                     // twice.
-                    if (!PARAM_Custom.Contains(cust[i]))
+                    if (!parsedNodes.Contains(cust[i]))
                     {
                         ICustom_Parameter tempCustomParam = CustomParamDecodeFactory.DecodeXmlNodeToCustomParameter((XmlNode)cust[i]);
                         if (tempCustomParam != null)
                         {
                             if (instance.AddCustomParameter(tempCustomParam))
                             {
-                                PARAM_Custom.Add(cust[i]);
+                                parsedNodes.Add(cust[i]);
                              }
                         }
                     }
@@ -613,8 +613,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			/// parse all field parameter in order				
 			if (cursor > length || cursor > end_of_param) throw new Exception(LLRP_Constants.MSG);
 			{				
-				int length2 = 1;
-				Util.ConvertBitArrayToObj(ref bit_array,ref cursor, out objValue, typeof(System.Boolean), length2);			
+				int field_len = 1;
+				Util.ConvertBitArrayToObj(ref bit_array,ref cursor, out objValue, typeof(System.Boolean), field_len);			
 			
 				result.EnableAntDwellTimeLimit = (System.Boolean)objValue;
 			} 
@@ -623,8 +623,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			// one bit.
 			if (cursor > length || cursor > end_of_param) throw new Exception(LLRP_Constants.MSG);
 			{				
-				int length2 = 1;
-				Util.ConvertBitArrayToObj(ref bit_array,ref cursor, out objValue, typeof(System.Boolean), length2);			
+				int field_len = 1;
+				Util.ConvertBitArrayToObj(ref bit_array,ref cursor, out objValue, typeof(System.Boolean), field_len);			
 			
 				result.EnableSelectGapClose = (System.Boolean)objValue;
 			} 
@@ -704,8 +704,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
         static public PARAM_ImpinjInventoryConfiguration FromXmlNode(XmlNode node)
         {
             // used to keep track of what node has been parsed
-            ArrayList PARAM_Custom;
-            PARAM_Custom = new ArrayList();
+            ArrayList parsedNodes;
+            parsedNodes = new ArrayList();
 
             XmlNamespaceManager xmlnsManager = new XmlNamespaceManager(node.OwnerDocument.NameTable);
             xmlnsManager.AddNamespace("", LLRP_Constants.LLRPNamespace);
@@ -734,14 +734,14 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 for (int i = 0; i < cust.Count; i++)
                 {
                     // Already-decoded nodes are skipped so a child matched twice is added once.
-                    if (!PARAM_Custom.Contains(cust[i]))
+                    if (!parsedNodes.Contains(cust[i]))
                     {
                         ICustom_Parameter tempCustomParam = CustomParamDecodeFactory.DecodeXmlNodeToCustomParameter((XmlNode)cust[i]);
                         if (tempCustomParam != null)
                         {
                             if (instance.AddCustomParameter(tempCustomParam))
                             {
-                                PARAM_Custom.Add(cust[i]);
+                                parsedNodes.Add(cust[i]);
                              }
                         }
                     }
