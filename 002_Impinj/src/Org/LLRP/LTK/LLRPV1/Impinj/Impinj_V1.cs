@@ -81,13 +81,12 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             Util.AppendIntToBitArray(VendorIdentifier, 32, bArr);
             Util.AppendIntToBitArray(ParameterSubtype, 32, bArr);
 
-            object obj = DopplerFrequency;
             try
             {
                 // DopplerFrequencyLen is never assigned in this class, so the field is written
                 // with its default length; any failure here is swallowed and the field is left
                 // out.
-                Util.AppendObjToBitArray(obj,
+                Util.AppendObjToBitArray(DopplerFrequency,
                     DopplerFrequencyLen, bArr);
             }
             catch
@@ -149,10 +148,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             cursor += 32;
             
 
-            object obj = DopplerFrequency;
             try
             {
-                BitArray tempArray = Util.ConvertObjToBitArray(obj,
+                BitArray tempArray = Util.ConvertObjToBitArray(DopplerFrequency,
                     DopplerFrequencyLen);
                 tempArray.CopyTo(bit_array, cursor);
                 cursor += tempArray.Length;
@@ -195,7 +193,6 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			// Now is Paramter. is at least has a valid parameter type?
 			int len = cursor;
 			int end_of_param;
-			ArrayList header_list = new ArrayList(); // cache len and TV length if needed			
 			object objValue;
 
 			/// result instance
@@ -293,8 +290,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             strResult += LLRP_Constants.LTKCS_PRETTY_TABS;
     
 
-    object objDopplerFrequency = DopplerFrequency;
-            strResult += LLRP_Constants.LTKCS_PRETTY_DopplerFrequency_START + Util.ConvertValueTypeToString(objDopplerFrequency, LLRP_Constants.LTKCS_FORMAT_SHORT, "") + LLRP_Constants.LTKCS_PRETTY_DopplerFrequency_END;
+            strResult += LLRP_Constants.LTKCS_PRETTY_DopplerFrequency_START + Util.ConvertValueTypeToString(DopplerFrequency, LLRP_Constants.LTKCS_FORMAT_SHORT, "") + LLRP_Constants.LTKCS_PRETTY_DopplerFrequency_END;
 
             strResult += LLRP_Constants.LTKCS_PRETTY_TABS;
             if (Custom != null)
@@ -434,20 +430,18 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             Util.AppendIntToBitArray(VendorIdentifier, 32, bArr);
             Util.AppendIntToBitArray(ParameterSubtype, 32, bArr);
 
-            object obj = EnableAntDwellTimeLimit;
             try
             {
-                Util.AppendObjToBitArray(obj,
+                Util.AppendObjToBitArray(EnableAntDwellTimeLimit,
                     EnableAntDwellTimeLimitLen, bArr);
             }
             catch
             {
                 //no optional param field (begins with Type)
             }
-            object objSelectGapClose = EnableSelectGapClose;
             try
             {
-                Util.AppendObjToBitArray(objSelectGapClose,
+                Util.AppendObjToBitArray(EnableSelectGapClose,
                     EnableSelectGapCloseLen, bArr);
             }
             catch
@@ -512,10 +506,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             cursor += 32;
             
 
-            object obj = EnableAntDwellTimeLimit;
             try
             {
-                BitArray tempArray = Util.ConvertObjToBitArray(obj,
+                BitArray tempArray = Util.ConvertObjToBitArray(EnableAntDwellTimeLimit,
                     EnableAntDwellTimeLimitLen);
                 tempArray.CopyTo(bit_array, cursor);
                 cursor += tempArray.Length;
@@ -524,10 +517,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             {
                 //no optional param field (begins with Type)
             }
-            object objSelectGapClose = EnableSelectGapClose;
             try
             {
-                BitArray tempArray = Util.ConvertObjToBitArray(objSelectGapClose,
+                BitArray tempArray = Util.ConvertObjToBitArray(EnableSelectGapClose,
                     EnableSelectGapCloseLen);
                 tempArray.CopyTo(bit_array, cursor);
                 cursor += tempArray.Length;
@@ -573,7 +565,6 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			// Now is Paramter. is at least has a valid parameter type?
 			int len = cursor;
 			int end_of_param;
-			ArrayList header_list = new ArrayList(); // cache len and TV length if needed			
 			object objValue;
 
 			/// result instance
@@ -680,12 +671,10 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             strResult += LLRP_Constants.LTKCS_PRETTY_TABS;
     
 
-    object objEnableAntDwellTimeLimit = EnableAntDwellTimeLimit;
-            strResult += LLRP_Constants.LTKCS_PRETTY_EnableAntDwellTimeLimit_START + Util.ConvertValueTypeToString(objEnableAntDwellTimeLimit, LLRP_Constants.LTKCS_FORMAT_BOOL, "") + LLRP_Constants.LTKCS_PRETTY_EnableAntDwellTimeLimit_END;
+            strResult += LLRP_Constants.LTKCS_PRETTY_EnableAntDwellTimeLimit_START + Util.ConvertValueTypeToString(EnableAntDwellTimeLimit, LLRP_Constants.LTKCS_FORMAT_BOOL, "") + LLRP_Constants.LTKCS_PRETTY_EnableAntDwellTimeLimit_END;
             strResult += LLRP_Constants.LTKCS_PRETTY_TABS;
 
-            object objEnableSelectGapClose = EnableSelectGapClose;
-            strResult += LLRP_Constants.LTKCS_PRETTY_EnableSelectGapClose_START + Util.ConvertValueTypeToString(objEnableSelectGapClose, LLRP_Constants.LTKCS_FORMAT_BOOL, "") + LLRP_Constants.LTKCS_PRETTY_EnableSelectGapClose_END;
+            strResult += LLRP_Constants.LTKCS_PRETTY_EnableSelectGapClose_START + Util.ConvertValueTypeToString(EnableSelectGapClose, LLRP_Constants.LTKCS_FORMAT_BOOL, "") + LLRP_Constants.LTKCS_PRETTY_EnableSelectGapClose_END;
 
             strResult += LLRP_Constants.LTKCS_PRETTY_TABS;
             if (Custom != null)
