@@ -180,8 +180,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			// order FromBitArray reads them back.
 			if ((object)Custom != null)
 			{
-				int num = Custom.Length;
-				for (int i = 0; i < num; i++)
+				int count = Custom.Length;
+				for (int i = 0; i < count; i++)
 				{
 					Custom[i].AppendToBitArray(bArr);
 				}
@@ -191,10 +191,10 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 				//
 				// Write out the length in the proper place
 				//
-				System.Collections.BitArray c4 = Util.ConvertIntToBitArray((uint)(bArr.Length - oldLen) / 8, 16);
-				for (int j = 0; j < c4.Length; j++)
+				System.Collections.BitArray lengthBits = Util.ConvertIntToBitArray((uint)(bArr.Length - oldLen) / 8, 16);
+				for (int j = 0; j < lengthBits.Length; j++)
 				{
-					bArr[oldLen + 16 + j] = c4[j];
+					bArr[oldLen + 16 + j] = lengthBits[j];
 				}
 			}
 		}
@@ -262,9 +262,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			{
 				try
 				{
-					System.Collections.BitArray c = Util.ConvertObjToBitArray(HeightCm, HeightCm_len);
-					c.CopyTo(bit_array, cursor);
-					cursor += c.Length;
+					System.Collections.BitArray bits = Util.ConvertObjToBitArray(HeightCm, HeightCm_len);
+					bits.CopyTo(bit_array, cursor);
+					cursor += bits.Length;
 				}
 				catch
 				{
@@ -274,9 +274,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			{
 				try
 				{
-					System.Collections.BitArray c2 = Util.ConvertObjToBitArray(FacilityXLocationCm, FacilityXLocationCm_len);
-					c2.CopyTo(bit_array, cursor);
-					cursor += c2.Length;
+					System.Collections.BitArray bits = Util.ConvertObjToBitArray(FacilityXLocationCm, FacilityXLocationCm_len);
+					bits.CopyTo(bit_array, cursor);
+					cursor += bits.Length;
 				}
 				catch
 				{
@@ -286,9 +286,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			{
 				try
 				{
-					System.Collections.BitArray c3 = Util.ConvertObjToBitArray(FacilityYLocationCm, FacilityYLocationCm_len);
-					c3.CopyTo(bit_array, cursor);
-					cursor += c3.Length;
+					System.Collections.BitArray bits = Util.ConvertObjToBitArray(FacilityYLocationCm, FacilityYLocationCm_len);
+					bits.CopyTo(bit_array, cursor);
+					cursor += bits.Length;
 				}
 				catch
 				{
@@ -298,9 +298,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			{
 				try
 				{
-					System.Collections.BitArray c4 = Util.ConvertObjToBitArray(OrientationDegrees, OrientationDegrees_len);
-					c4.CopyTo(bit_array, cursor);
-					cursor += c4.Length;
+					System.Collections.BitArray bits = Util.ConvertObjToBitArray(OrientationDegrees, OrientationDegrees_len);
+					bits.CopyTo(bit_array, cursor);
+					cursor += bits.Length;
 				}
 				catch
 				{
@@ -308,8 +308,8 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			}
 			if ((object)Custom != null)
 			{
-				int num = Custom.Length;
-				for (int i = 0; i < num; i++)
+				int count = Custom.Length;
+				for (int i = 0; i < count; i++)
 				{
 					Custom[i].ToBitArray(ref bit_array, ref cursor);
 				}
@@ -402,7 +402,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			// end bit is the start cursor plus length times 8. With a length of 22 the parameter
 			// ends 176 bits after its header, and fields and custom sub-parameters must not be
 			// read past that point.
-			int oldBitCursor = oldCursor + (result.length * 8);
+			int paramEnd = oldCursor + (result.length * 8);
 			uint vendorIdentifier = (uint)Util.CalculateVal(ref bit_array, ref cursor, 32);
 			uint parameterSubtype = (uint)Util.CalculateVal(ref bit_array, ref cursor, 32);
 			// The type number alone is shared by every custom parameter, so the vendor and subtype
@@ -418,7 +418,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			// Every field read is checked against both the end of the whole buffer and the end
 			// declared by this parameter, so a length field that is too short stops decoding here
 			// instead of letting it read into the next parameter.
-			if( cursor > length || cursor > oldBitCursor )
+			if( cursor > length || cursor > paramEnd )
 			{
         throw new Exception(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12310));
 			}
@@ -435,7 +435,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 				typeof(UInt16),
 				bitCount);
 			result.HeightCm = (UInt16)val;
-			if( cursor > length || cursor > oldBitCursor )
+			if( cursor > length || cursor > paramEnd )
 			{
 				throw new Exception(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12310));
 			}
@@ -447,7 +447,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 				typeof(Int32),
 				bitCount);
 			result.FacilityXLocationCm = (Int32)val;
-			if( cursor > length || cursor > oldBitCursor )
+			if( cursor > length || cursor > paramEnd )
 			{
 				throw new Exception(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12310));
 			}
@@ -459,7 +459,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 				typeof(Int32),
 				bitCount);
 			result.FacilityYLocationCm = (Int32)val;
-			if( cursor > length || cursor > oldBitCursor )
+			if( cursor > length || cursor > paramEnd )
 			{
 				throw new Exception(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(12310));
 			}
@@ -474,17 +474,17 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			// Whatever bits remain before the declared end are taken as custom sub-parameters. If
 			// one does not decode, runs past the end or is not accepted, the cursor is restored to
 			// where it began and the loop stops, leaving those bits for the caller.
-			while(cursor < oldBitCursor)
+			while(cursor < paramEnd)
 			{
         int pos = cursor;
-				ICustom_Parameter npe = CustomParamDecodeFactory.DecodeCustomParameter(
+				ICustom_Parameter customParam = CustomParamDecodeFactory.DecodeCustomParameter(
 					ref bit_array,
 					ref cursor,
 					length);
 				// A sub-parameter that would run past this parameter's declared end is not added.
-				if( (npe != null) && (cursor <= oldBitCursor) )
+				if( (customParam != null) && (cursor <= paramEnd) )
 				{
-					if( !result.AddCustomParameter(npe) )
+					if( !result.AddCustomParameter(customParam) )
 					{
 						cursor = pos;
 						break;
@@ -553,7 +553,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 		{
 			// Records which XML children have already been added, so the same node is not added
 			// twice.
-			ArrayList arrayList = new ArrayList();
+			ArrayList processedNodes = new ArrayList();
 			string nodeValue;
 			XmlNamespaceManager xmlNamespaceManager = new XmlNamespaceManager(node.OwnerDocument.NameTable);
 			xmlNamespaceManager.AddNamespace(btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(11384), btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(11384));
@@ -579,17 +579,17 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			{
 				for (int i = 0; i < xmlNodeCustomChildren.Count; i++)
 				{
-					if (!arrayList.Contains(xmlNodeCustomChildren[i]))
+					if (!processedNodes.Contains(xmlNodeCustomChildren[i]))
 					{
-						ICustom_Parameter npe = CustomParamDecodeFactory.DecodeXmlNodeToCustomParameter((XmlNode)xmlNodeCustomChildren[i]);
-						if (npe != null)
+						ICustom_Parameter customParam = CustomParamDecodeFactory.DecodeXmlNodeToCustomParameter((XmlNode)xmlNodeCustomChildren[i]);
+						if (customParam != null)
 						{
 							// A child is recorded only when it is accepted. Children the factory
 							// cannot decode, or that this parameter refuses, are skipped without
 							// any error.
-							if (result.AddCustomParameter(npe))
+							if (result.AddCustomParameter(customParam))
 							{
-								arrayList.Add(xmlNodeCustomChildren[i]);
+								processedNodes.Add(xmlNodeCustomChildren[i]);
 							}
 						}
 					}
