@@ -178,7 +178,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			}
 			// Custom parameters are written after the fixed fields, in list order, which is the
 			// order FromBitArray reads them back.
-			if ((object)Custom != null)
+			if (Custom != null)
 			{
 				int count = Custom.Length;
 				for (int i = 0; i < count; i++)
@@ -306,7 +306,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 				{
 				}
 			}
-			if ((object)Custom != null)
+			if (Custom != null)
 			{
 				int count = Custom.Length;
 				for (int i = 0; i < count; i++)
@@ -363,7 +363,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			int oldCursor = cursor;
 			// Each field decodes into this shared object first and is then unboxed to the field's
 			// type.
-			object val = default(object);
+			object val;
 			PARAM_ImpinjPlacementConfiguration result = new PARAM_ImpinjPlacementConfiguration();
 			// A set first bit marks TV encoding, which this parameter cannot use, so null is
 			// returned in that case.
@@ -522,18 +522,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			outp += btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(13070);
 			if (Custom != null)
 			{
-				IEnumerator enumerator = ((IEnumerable)Custom).GetEnumerator();
-				try
+				foreach (ICustom_Parameter customParam in Custom)
 				{
-					while (enumerator.MoveNext())
-					{
-						ICustom_Parameter iCustom_Parameter = (ICustom_Parameter)enumerator.Current;
-						outp += Util.Indent(iCustom_Parameter.ToString());
-					}
-				}
-				finally
-				{
-          (enumerator as IDisposable)?.Dispose();
+					outp += Util.Indent(customParam.ToString());
 				}
 			}
 			outp += btFy13pd5uf4WC4h18.kgbOBx7BanbFa22Hp9.ol99ukmDA(69188);
