@@ -314,34 +314,33 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 return null;
             int len;
             int bitArrayPos = cursor;
-            new ArrayList();
-            object obj;
-            PARAM_ImpinjSetQTConfig z = new PARAM_ImpinjSetQTConfig();
+            object val;
+            PARAM_ImpinjSetQTConfig param = new PARAM_ImpinjSetQTConfig();
             // The first bit tells TV from TLV. This parameter is only decoded as TLV, so a
             // TV-coded one yields null.
-            z.tvCoding = bit_array[cursor];
-            if(z.tvCoding)
+            param.tvCoding = bit_array[cursor];
+            if(param.tvCoding)
                 return null;
             cursor += 6;
             // On a type mismatch the cursor is restored, so the caller can try another decoder at
             // the same position.
-            if ((int)Util.CalculateVal(ref bit_array, ref cursor, 10) != z.TypeID)
+            if ((int)Util.CalculateVal(ref bit_array, ref cursor, 10) != param.TypeID)
             {
                 cursor = bitArrayPos;
                 return null;
             }
-            z.length = (ushort)Org.LLRP.LTK.LLRPV1.DataType.Util.DetermineFieldLength(ref bit_array, ref cursor);
+            param.length = (ushort)Org.LLRP.LTK.LLRPV1.DataType.Util.DetermineFieldLength(ref bit_array, ref cursor);
             // innerPar_lim is the bit position where this parameter ends: the start plus length
             // bytes times 8. Nothing past it may be consumed.
-            int innerPar_lim = bitArrayPos + z.length*8;
+            int innerPar_lim = bitArrayPos + param.length*8;
 			
-			UInt32 u_ltk1= (UInt32) Util.CalculateVal(ref bit_array, ref cursor, 32);
-			UInt32 u_ltk2= (UInt32) Util.CalculateVal(ref bit_array, ref cursor, 32);
+			UInt32 vendorId= (UInt32) Util.CalculateVal(ref bit_array, ref cursor, 32);
+			UInt32 subtype= (UInt32) Util.CalculateVal(ref bit_array, ref cursor, 32);
 			
 			// Custom parameters share one type number, so the vendor identifier and subtype decide
 			// whether this class owns the bits. On a mismatch the cursor is rewound and null is
 			// returned.
-			if (z.VendorIdentifier != u_ltk1 || z.ParameterSubtype != u_ltk2)
+			if (param.VendorIdentifier != vendorId || param.ParameterSubtype != subtype)
 			{
                 cursor = bitArrayPos;
                 return null;
@@ -352,28 +351,28 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 			if (cursor > length || cursor>innerPar_lim)
 				throw new Exception("Exception");
 			len = 16;
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out obj, typeof(UInt16), len);
-			z.OpSpecID = (UInt16)obj;
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(UInt16), len);
+			param.OpSpecID = (UInt16)val;
 			if (cursor > length || cursor>innerPar_lim)
 				throw new Exception("Exception");
 			len = 32;
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out obj, typeof(UInt32), len);
-			z.AccessPassword = (UInt32)obj;
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(UInt32), len);
+			param.AccessPassword = (UInt32)val;
 			if (cursor > length || cursor>innerPar_lim)
 				throw new Exception("Exception");
 			len = 8;
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out obj, typeof(UInt32), len);
-			z.DataProfile = (ENUM_ImpinjQTDataProfile)((UInt32)obj);
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(UInt32), len);
+			param.DataProfile = (ENUM_ImpinjQTDataProfile)((UInt32)val);
 			if (cursor > length || cursor>innerPar_lim)
 				throw new Exception("Exception");
 			len = 8;
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out obj, typeof(UInt32), len);
-			z.AccessRange = (ENUM_ImpinjQTAccessRange)((UInt32)obj);
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(UInt32), len);
+			param.AccessRange = (ENUM_ImpinjQTAccessRange)((UInt32)val);
 			if (cursor > length || cursor>innerPar_lim)
 				throw new Exception("Exception");
 			len = 8;
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out obj, typeof(UInt32), len);
-			z.Persistence = (ENUM_ImpinjQTPersistence)((UInt32)obj);
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(UInt32), len);
+			param.Persistence = (ENUM_ImpinjQTPersistence)((UInt32)val);
 
 			
 			cursor+=32;
@@ -389,11 +388,11 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 					if (cursor>innerPar_lim) {cursor = oldC; break;}
 					// A sub-parameter this class does not accept is left undecoded: the cursor
 					// goes back to its start, and the caller sees only the fields accepted so far.
-					if (!z.AddCustomParameter(p)) {cursor = oldC; break;}
+					if (!param.AddCustomParameter(p)) {cursor = oldC; break;}
 				}
 				else {cursor = oldC; break;}
 			}
-            return z;
+            return param;
         }
 
         /// <summary>
@@ -457,28 +456,28 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static PARAM_ImpinjSetQTConfig FromXmlNode(XmlNode node)
         {
-			// nullObj records the XML child nodes already turned into custom parameters, so each
+			// processedNodes records the XML child nodes already turned into custom parameters, so each
 			// node is added at most once.
-			System.Collections.ArrayList nullObj= new System.Collections.ArrayList();
+			System.Collections.ArrayList processedNodes= new System.Collections.ArrayList();
 			string str;
 			XmlNamespaceManager nsmgr= new XmlNamespaceManager(node.OwnerDocument.NameTable);
 			nsmgr.AddNamespace("", "http://www.llrp.org/ltk/schema/core/encoding/binary/1.0");
 			nsmgr.AddNamespace("llrp", "http://www.llrp.org/ltk/schema/core/encoding/binary/1.0");
 			nsmgr.AddNamespace("impinj", "http://developer.impinj.com/ltk/schema/encoding/binary/1.0");
 
-            PARAM_ImpinjSetQTConfig z = new PARAM_ImpinjSetQTConfig();
+            PARAM_ImpinjSetQTConfig param = new PARAM_ImpinjSetQTConfig();
             str = XmlUtil.GetNodeValue(node, ".//OpSpecID");
-			z.OpSpecID = (UInt16)Util.ParseValueTypeFromString(str, "u16", "");
+			param.OpSpecID = (UInt16)Util.ParseValueTypeFromString(str, "u16", "");
             str = XmlUtil.GetNodeValue(node, ".//AccessPassword");
-			z.AccessPassword = (UInt32)Util.ParseValueTypeFromString(str, "u32", "");
+			param.AccessPassword = (UInt32)Util.ParseValueTypeFromString(str, "u32", "");
             str = XmlUtil.GetNodeValue(node, ".//DataProfile");
                 // Enum.Parse throws when the element text is not a defined name or number of the
                 // enum, so an unknown value fails the whole parse.
-                z.DataProfile = (ENUM_ImpinjQTDataProfile)Enum.Parse(typeof(ENUM_ImpinjQTDataProfile), str);
+                param.DataProfile = (ENUM_ImpinjQTDataProfile)Enum.Parse(typeof(ENUM_ImpinjQTDataProfile), str);
             str = XmlUtil.GetNodeValue(node, ".//AccessRange");
-                z.AccessRange = (ENUM_ImpinjQTAccessRange)Enum.Parse(typeof(ENUM_ImpinjQTAccessRange), str);
+                param.AccessRange = (ENUM_ImpinjQTAccessRange)Enum.Parse(typeof(ENUM_ImpinjQTAccessRange), str);
             str = XmlUtil.GetNodeValue(node, ".//Persistence");
-                z.Persistence = (ENUM_ImpinjQTPersistence)Enum.Parse(typeof(ENUM_ImpinjQTPersistence), str);
+                param.Persistence = (ENUM_ImpinjQTPersistence)Enum.Parse(typeof(ENUM_ImpinjQTPersistence), str);
 			string[]	fixup_tag = new string[0];
 			// With an empty fixup_tag, every child that GetXmlNodeCustomChildren reports as custom
 			// is offered to the custom decoders.
@@ -488,20 +487,20 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
         		int max= objs.Count;
         		for (int par=0; par < max; par++)
 				{
-					if (!nullObj.Contains(objs[par]))
+					if (!processedNodes.Contains(objs[par]))
 					{
 						ICustom_Parameter ccp= CustomParamDecodeFactory.DecodeXmlNodeToCustomParameter((XmlNode)objs[par]);
 						// A node is only marked as used when a decoder produced a parameter and
 						// this class accepted it.
-						if (ccp != null && z.AddCustomParameter(ccp))
+						if (ccp != null && param.AddCustomParameter(ccp))
 						{
-							nullObj.Add(objs[par]);
+							processedNodes.Add(objs[par]);
 						}
 					}
 				}
 			}
 
-            return z;
+            return param;
         }
     // end of class PARAM_ImpinjSetQTConfig
     }
