@@ -413,7 +413,6 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             var old_cursor = cursor;
             Object val;
 
-            ArrayList par_list = new ArrayList();
             var param = new PARAM_ImpinjMarginRead();
 
             // The first bit set means TV coding, which this parameter never uses.
@@ -434,9 +433,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             // End of this parameter in bits, derived from the byte length. Example: start at bit 0
             // with length 32 gives 256.
             var en_pos = old_cursor + param.length * 8;
-            var pen_type1 = (UInt32)DataType.Util.CalculateVal(ref bit_array, ref cursor, 32);
-            var pen_sub_type1 = (UInt32)DataType.Util.CalculateVal(ref bit_array, ref cursor, 32);
-            if (param.VendorIdentifier != pen_type1 || param.ParameterSubtype != pen_sub_type1)
+            var vendor_id = (UInt32)DataType.Util.CalculateVal(ref bit_array, ref cursor, 32);
+            var sub_type = (UInt32)DataType.Util.CalculateVal(ref bit_array, ref cursor, 32);
+            if (param.VendorIdentifier != vendor_id || param.ParameterSubtype != sub_type)
             {
                 cursor = old_cursor;
                 return null;
@@ -593,9 +592,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                     // usedElements stops a node from being decoded twice; a node is recorded only
                     // when it decodes and is accepted by AddCustomParameter, and refused nodes are
                     // dropped.
-                    if (!usedElements.Contains((XmlNode)custom_nodes[i]))
+                    if (!usedElements.Contains(custom_nodes[i]))
                     {
-                        ICustom_Parameter par = CustomParamDecodeFactory.DecodeXmlNodeToCustomParameter((XmlNode)custom_nodes[i]) as ICustom_Parameter;
+                        ICustom_Parameter par = CustomParamDecodeFactory.DecodeXmlNodeToCustomParameter((XmlNode)custom_nodes[i]);
                         if (par != null && param.AddCustomParameter(par))
                         {
                             usedElements.Add(custom_nodes[i]);
