@@ -211,10 +211,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
         	// TV-coded, or the type does not match. Callers can then try another parameter type at
         	// the same position.
         	if(cursor>=length) return null;
-            int fi = 0;
+            int field_len = 0;
             int temppos = cursor;
-            ArrayList subParams = new ArrayList();
-            Object par;
+            Object val;
             PARAM_ImpinjAntennaPolarizationCapability instance = new PARAM_ImpinjAntennaPolarizationCapability();
 
             instance.tvCoding=bit_array[cursor];
@@ -252,17 +251,17 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
 
 			// Reads the 8-bit Type. The following check keeps a truncated field from being
 			// accepted.
-			fi= 8;
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out par, typeof(uint), fi);
-            instance.Type = (ENUM_ImpinjAntennaPolarizationType)(int)((uint)par);
+			field_len= 8;
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(uint), field_len);
+            instance.Type = (ENUM_ImpinjAntennaPolarizationType)(int)((uint)val);
             if (cursor > length || cursor > msg_end)
 			{
 				 throw new Exception(StringTable.Get(12310));
 			}
 
-			fi= 16;
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out par, typeof(ushort), fi);
-            instance.AntennaIDOffset = (ushort)par;
+			field_len= 16;
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(ushort), field_len);
+            instance.AntennaIDOffset = (ushort)val;
 
             // Whatever remains up to msg_end is treated as nested custom parameters.
             while (cursor < msg_end)

@@ -200,10 +200,9 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
         	// Returns null with cursor restored when the input is exhausted, TV-coded, of another
         	// type, or from another vendor or subtype. This lets the caller try other decoders.
         	if(cursor>=length) return null;
-            int fi = 0;
+            int field_len = 0;
             int temppos = cursor;
-            ArrayList subParams = new ArrayList();
-            Object par;
+            Object val;
             PARAM_ImpinjDisabledAntennas instance = new PARAM_ImpinjDisabledAntennas();
 
             instance.tvCoding=bit_array[cursor];
@@ -236,11 +235,11 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 throw new Exception(StringTable.Get(12310));
             }
 
-			// fi is the element count read from the 16-bit prefix, not a bit width. A zero count
+			// field_len is the element count read from the 16-bit prefix, not a bit width. A zero count
 			// gives an empty list.
-			fi = Util.DetermineFieldLength(ref bit_array, ref cursor);
-			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out par, typeof(UInt16Array), fi);
-            instance.AntennaIDs= (UInt16Array)par;
+			field_len = Util.DetermineFieldLength(ref bit_array, ref cursor);
+			Util.ConvertBitArrayToObj(ref bit_array, ref cursor, out val, typeof(UInt16Array), field_len);
+            instance.AntennaIDs= (UInt16Array)val;
 
             // The remaining bits before msg_end are decoded as custom parameters until one is
             // refused, is not decoded or runs past msg_end.
