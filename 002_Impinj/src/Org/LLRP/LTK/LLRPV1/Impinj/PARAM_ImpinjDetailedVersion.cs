@@ -445,7 +445,6 @@ get  { return this.ParameterSubtype ; }
 
         int cur_pos = cursor;
 
-        ArrayList custom_list = new ArrayList();
 
 
         PARAM_ImpinjDetailedVersion dst = new PARAM_ImpinjDetailedVersion();

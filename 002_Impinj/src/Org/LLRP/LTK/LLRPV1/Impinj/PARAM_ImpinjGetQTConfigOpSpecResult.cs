@@ -194,7 +194,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
                 // bytes. The division truncates, so the total must be a whole number of bytes.
                 int paramLength = bArr.Length - paramLengthGlobalStart;
                 // convert the length to 2 bytes = 16 bits and update the length
-                BitArray lengthBitArray = Util.ConvertIntToBitArray((uint)((uint)paramLength / 8), 16);
+                BitArray lengthBitArray = Util.ConvertIntToBitArray((uint)paramLength / 8, 16);
                 for (int k = 0; k < lengthBitArray.Length; k++)
                 {
                     // The written bits are overwritten in place, so bArr must not be shortened
@@ -316,7 +316,7 @@ namespace Org.LLRP.LTK.LLRPV1.Impinj
             {
                 int paramLength = cursor - paramLengthGlobalStart;
                 // convert the length to 2 bytes = 16 bits and update the length
-                BitArray lengthBitArray = Util.ConvertIntToBitArray((uint)((uint)paramLength / 8), 16);
+                BitArray lengthBitArray = Util.ConvertIntToBitArray((uint)paramLength / 8, 16);
                 // Patches the placeholder 16 bits after the start, matching the header layout
                 // above.
                 lengthBitArray.CopyTo(bit_array, paramLengthGlobalStart + 16);
