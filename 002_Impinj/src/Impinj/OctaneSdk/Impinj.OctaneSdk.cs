@@ -83,15 +83,11 @@ namespace Impinj.OctaneSdk
         {
             // Linear scan in insertion order; if two entries share a HubId, the first one added is
             // returned.
-            using (List<Impinj.OctaneSdk.AntennaHubStatus>.Enumerator enumerator = this.antHubStatuses.GetEnumerator())
+            foreach (Impinj.OctaneSdk.AntennaHubStatus hubStatus in this.antHubStatuses)
             {
-                while (enumerator.MoveNext())
+                if (hubStatus.HubId == hubId)
                 {
-                    Impinj.OctaneSdk.AntennaHubStatus current = enumerator.Current;
-                    if (current.HubId == hubId)
-                    {
-                        return current;
-                    }
+                    return hubStatus;
                 }
             }
             // No match throws rather than returning null, so callers must catch OctaneSdkException
