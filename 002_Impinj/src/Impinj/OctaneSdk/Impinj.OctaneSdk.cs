@@ -62,10 +62,10 @@ namespace Impinj.OctaneSdk
     /// The enumerator yields plain objects, so this tells XmlSerializer which item type to expect
     /// when writing and reading the collection.
     /// </summary>
-    [XmlInclude(typeof(Impinj.OctaneSdk.AntennaHubStatus))]
+    [XmlInclude(typeof(AntennaHubStatus))]
     public class AntennaHubStatusGroup : IEnumerable
     {
-        private List<Impinj.OctaneSdk.AntennaHubStatus> _antHubStatuses;
+        private List<AntennaHubStatus> _antHubStatuses;
         private bool _canAdd;
 
         /// <summary>
@@ -75,15 +75,15 @@ namespace Impinj.OctaneSdk
         internal AntennaHubStatusGroup()
         {
             this._canAdd = true;
-            this.antHubStatuses = new List<Impinj.OctaneSdk.AntennaHubStatus>();
+            this.antHubStatuses = new List<AntennaHubStatus>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public Impinj.OctaneSdk.AntennaHubStatus GetAntennaHub(ushort hubId)
+        public AntennaHubStatus GetAntennaHub(ushort hubId)
         {
             // Linear scan in insertion order; if two entries share a HubId, the first one added is
             // returned.
-            foreach (Impinj.OctaneSdk.AntennaHubStatus hubStatus in this.antHubStatuses)
+            foreach (AntennaHubStatus hubStatus in this.antHubStatuses)
             {
                 if (hubStatus.HubId == hubId)
                 {
@@ -108,14 +108,14 @@ namespace Impinj.OctaneSdk
             }
             // Anything other than an AntennaHubStatus fails this cast with InvalidCastException
             // and is not added.
-            this.antHubStatuses.Add((Impinj.OctaneSdk.AntennaHubStatus) status);
+            this.antHubStatuses.Add((AntennaHubStatus) status);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IEnumerator GetEnumerator() => 
             this.antHubStatuses.GetEnumerator();
 
-        internal List<Impinj.OctaneSdk.AntennaHubStatus> antHubStatuses
+        internal List<AntennaHubStatus> antHubStatuses
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get => 
